@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using Teldetix.Survey;
+using Teldetix.FileFormats.SPSS.SpssDataset;
+using Teldetix.FileFormats.SPSS.FileParser;
+
+namespace Teldetix.FileFormats
+{
+    /// <summary>
+    /// Implementations may require WriteQuestions to be called before WriteResponses.
+    /// </summary>
+    public interface ISurveyWriter : IDisposable
+    {
+        void WriteQuestions(IEnumerable<Question> questions);
+        void WriteResponses(IEnumerable<IEnumerable<object>> responses);
+    }
+}

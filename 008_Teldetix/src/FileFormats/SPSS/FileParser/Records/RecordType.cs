@@ -1,0 +1,19 @@
+namespace Teldetix.FileFormats.SPSS.FileParser.Records
+{
+    /// <summary>
+    /// Explicit values identify record kinds read from the file, so renumbering any member breaks
+    /// reading.
+    /// </summary>
+    internal enum RecordType
+    {
+        HeaderRecord = 0x324C4623,
+        HeaderRecord2 = 0x324C4624,
+        HeaderRecord3 = 0x324C4625,
+        VariableRecord = 2,
+        ValueLabelRecord = 3,
+        ValueLabelVariablesRecord = 4,
+        DocumentRecord = 6,
+        InfoRecord = 7,
+        End = 999,
+    }
+}
