@@ -191,7 +191,7 @@ namespace Teldetix.VSTO
         }
     }
 
-    public class Wrapper
+    public partial class Wrapper
     {
         protected readonly object _item;
         private readonly Type _itemType;

@@ -1,7 +1,9 @@
 ' Stand-in for the spreadsheet program (Microsoft.Office.Interop.Excel): an in-process object model
 ' that keeps its workbooks, sheets and cell values in memory. It has only the members that the
-' add-in's code calls, and is reached by the same names and argument forms.
+' add-in's code calls, declared on the interfaces that the wrapper reaches by name, with the
+' argument forms that Mono's reflection binds.
 Imports System.Collections.Generic
+Imports System.Runtime.InteropServices
 
 Namespace Microsoft.Office.Interop.Excel
 
@@ -15,18 +17,23 @@ Namespace Microsoft.Office.Interop.Excel
         ReadOnly Property Version As String
         Property Visible As Boolean
         Property WindowState As XlWindowState
+        Property ScreenUpdating As Boolean
         ReadOnly Property Workbooks As Workbooks
+        ReadOnly Property ActiveWorkbook As Workbook
+        ReadOnly Property ActiveSheet As Object
+        ReadOnly Property ActiveWindow As Window
+        ReadOnly Property ActiveCell As Range
+        ReadOnly Property Selection As Object
         Sub Quit()
     End Interface
 
     Public Class ApplicationClass
         Implements Application
 
-        Private ReadOnly _workbooks As WorkbooksClass
-
-        Public Sub New()
-            _workbooks = New WorkbooksClass(Me)
-        End Sub
+        Friend ReadOnly Books As New WorkbooksClass(Me)
+        Friend CurrentSelection As RangeClass
+        Friend CurrentCell As RangeClass
+        Private ReadOnly _window As New WindowClass(Me)
 
         Public ReadOnly Property Version As String Implements Application.Version
             Get
@@ -36,68 +43,69 @@ Namespace Microsoft.Office.Interop.Excel
 
         Public Property Visible As Boolean Implements Application.Visible
         Public Property WindowState As XlWindowState = XlWindowState.xlNormal Implements Application.WindowState
+        Public Property ScreenUpdating As Boolean = True Implements Application.ScreenUpdating
 
         Public ReadOnly Property Workbooks As Workbooks Implements Application.Workbooks
             Get
-                Return _workbooks
+                Return Books
+            End Get
+        End Property
+
+        Public ReadOnly Property ActiveWorkbook As Workbook Implements Application.ActiveWorkbook
+            Get
+                Return Books.Active
+            End Get
+        End Property
+
+        Public ReadOnly Property ActiveSheet As Object Implements Application.ActiveSheet
+            Get
+                Return Books.Active?.ActiveSheet
+            End Get
+        End Property
+
+        Public ReadOnly Property ActiveWindow As Window Implements Application.ActiveWindow
+            Get
+                Return If(Books.Active Is Nothing, Nothing, _window)
+            End Get
+        End Property
+
+        Public ReadOnly Property ActiveCell As Range Implements Application.ActiveCell
+            Get
+                Return CurrentCell
+            End Get
+        End Property
+
+        Public ReadOnly Property Selection As Object Implements Application.Selection
+            Get
+                Return CurrentSelection
             End Get
         End Property
 
         Public Sub Quit() Implements Application.Quit
-            _workbooks.Items.Clear()
+            Books.Items.Clear()
+            Books.Active = Nothing
             Visible = False
         End Sub
     End Class
 
-    Public Interface Workbooks
-        Inherits IEnumerable
-        ReadOnly Property Count As Integer
-        Function Add(<System.Runtime.InteropServices.Optional> Optional Template As Object = Nothing) As Workbook
+    Public Interface Window
+        ReadOnly Property RangeSelection As Range
     End Interface
 
-    Public Class WorkbooksClass
-        Implements Workbooks
+    Public Class WindowClass
+        Implements Window
 
-        Friend ReadOnly Items As New List(Of Workbook)
         Private ReadOnly _application As ApplicationClass
 
         Friend Sub New(application As ApplicationClass)
             _application = application
         End Sub
 
-        Public ReadOnly Property Count As Integer Implements Workbooks.Count
+        Public ReadOnly Property RangeSelection As Range Implements Window.RangeSelection
             Get
-                Return Items.Count
+                Return _application.CurrentSelection
             End Get
         End Property
-
-        Public Function Add(Optional Template As Object = Nothing) As Workbook Implements Workbooks.Add
-            Dim book As New WorkbookClass(_application, "Book" & (Items.Count + 1))
-            Items.Add(book)
-            Console.WriteLine("Excel stand-in: {0} added (visible: {1}, {2})", book.Name, _application.Visible, _application.WindowState)
-            Return book
-        End Function
-
-        Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
-            Return Items.GetEnumerator()
-        End Function
-    End Class
-
-    Public Interface Workbook
-        ReadOnly Property Name As String
-    End Interface
-
-    Public Class WorkbookClass
-        Implements Workbook
-
-        Private ReadOnly _application As ApplicationClass
-
-        Friend Sub New(application As ApplicationClass, name As String)
-            _application = application
-            Me.Name = name
-        End Sub
-
-        Public ReadOnly Property Name As String Implements Workbook.Name
     End Class
 
 End Namespace

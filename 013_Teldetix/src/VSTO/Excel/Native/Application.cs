@@ -241,6 +241,12 @@ namespace Teldetix.VSTO.Excel.Native
         {
             get { return Wrapper.Wrap(GetProperty("LanguageSettings") as Microsoft.Office.Core.LanguageSettings); }
         }
+
+        public bool EnableMacroAnimations
+        {
+            get { return (bool) GetProperty("EnableMacroAnimations"); }
+            set { SetProperty("EnableMacroAnimations", value); }
+        }
     }
 
     /// <summary>
