@@ -1,8 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using Teldetix.Core;
-using Teldetix.Office.Properties;
+using Teldetix.Properties;
 using Teldetix.Utils;
 using OfficeCore = Microsoft.Office.Core;
 

@@ -16,6 +16,7 @@ Namespace Microsoft.Office.Interop.Excel
         ReadOnly Property Value As Object
         Property Value(<[Optional], DefaultParameterValue(Nothing)> RangeValueDataType As Object) As Object
         ReadOnly Property Text As Object
+        ReadOnly Property AddressLocal As String
         ReadOnly Property Row As Integer
         ReadOnly Property Column As Integer
         ReadOnly Property Count As Integer
@@ -171,6 +172,23 @@ Namespace Microsoft.Office.Interop.Excel
                 Return If(TypeOf value Is Array, Nothing, Convert.ToString(value, Globalization.CultureInfo.CurrentCulture))
             End Get
         End Property
+
+        Public ReadOnly Property AddressLocal As String Implements Range.AddressLocal
+            Get
+                Dim first = "$" & ColumnName(Column1) & "$" & Row1
+                Return If(Height = 1 AndAlso Width = 1, first, first & ":$" & ColumnName(Column2) & "$" & Row2)
+            End Get
+        End Property
+
+        Private Shared Function ColumnName(column As Integer) As String
+            Dim name = ""
+            While column > 0
+                column -= 1
+                name = ChrW(AscW("A"c) + column Mod 26) & name
+                column \= 26
+            End While
+            Return name
+        End Function
 
         Public ReadOnly Property Row As Integer Implements Range.Row
             Get

@@ -1,5 +1,6 @@
 ' Stand-in for the spreadsheet program: object types that the add-in names but whose members no job
 ' calls yet, and the handler types of the program's events (see Application.vb).
+Imports System.Runtime.InteropServices
 Namespace Microsoft.Office.Interop.Excel
 
     Public Interface Areas
@@ -182,6 +183,37 @@ End Namespace
 Namespace Microsoft.Office.Core
 
     Public Interface CommandBars
+        Function GetEnabledMso(idMso As String) As Boolean
+        Sub ExecuteMso(idMso As String)
+    End Interface
+
+    Public Interface IRibbonControl
+        ReadOnly Property Id As String
+    End Interface
+
+    Public Interface IRibbonUI
+        Sub Invalidate()
+        Sub InvalidateControl(ControlID As String)
+    End Interface
+
+    Public Enum MsoCTPDockPosition
+        msoCTPDockPositionLeft = 0
+        msoCTPDockPositionTop = 1
+        msoCTPDockPositionRight = 2
+        msoCTPDockPositionBottom = 3
+        msoCTPDockPositionFloating = 4
+    End Enum
+
+    Public Interface CustomTaskPane
+        ReadOnly Property Title As String
+        ReadOnly Property ContentControl As Object
+        Property Visible As Boolean
+        Property DockPosition As MsoCTPDockPosition
+        Sub Delete()
+    End Interface
+
+    Public Interface ICTPFactory
+        Function CreateCTP(CTPAxID As String, CTPTitle As String, <[Optional], DefaultParameterValue(Nothing)> CTPParentWindow As Object) As CustomTaskPane
     End Interface
 
     Public Interface LanguageSettings

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using Teldetix.Annotations;
+using JetBrains.Annotations;
 using Teldetix.Controls;
 using Teldetix.Utils;
 using Teldetix.VSTO.Excel;

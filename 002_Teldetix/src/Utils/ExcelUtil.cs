@@ -4,7 +4,7 @@ using System.IO;
 using Teldetix.Errors;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Teldetix.Annotations;
+using JetBrains.Annotations;
 using Teldetix.Utils;
 using System.Linq;
 using Teldetix.VSTO.Excel;
