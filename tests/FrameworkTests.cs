@@ -61,15 +61,22 @@ namespace Tests
         public void TraceErrorsGoToTheLogJournal()
         {
             FileDataManager.Instance.WriteData("Log", new Teldetix.Contracts.Log());
-            Trace.Listeners.Add(LoggingListener());
-            Trace.TraceError("disk full");
-            Trace.TraceInformation("not an error");
-
+            TraceListener listener = LoggingListener();
+            Trace.Listeners.Add(listener);
             Teldetix.Contracts.Log log = null;
-            for (int i = 0; i < 50 && (log == null || log.Count == 0); i++)
+            try
             {
-                Thread.Sleep(100);
-                log = FileDataManager.Instance.ReadData<Teldetix.Contracts.Log>("Log");
+                Trace.TraceError("disk full");
+                Trace.TraceInformation("not an error");
+                for (int i = 0; i < 50 && (log == null || log.Count == 0); i++)
+                {
+                    Thread.Sleep(100);
+                    log = FileDataManager.Instance.ReadData<Teldetix.Contracts.Log>("Log");
+                }
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
             }
             Assert.Single(log);
             Assert.Equal("Error", log[0].Event);
