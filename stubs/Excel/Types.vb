@@ -180,6 +180,32 @@ Namespace Microsoft.Office.Interop.Excel
 
 End Namespace
 
+' The host's contract with a COM add-in: the host creates the add-in's class by its ProgId and
+' connects it.
+Namespace Extensibility
+
+    Public Enum ext_ConnectMode
+        ext_cm_AfterStartup = 0
+        ext_cm_Startup = 1
+        ext_cm_External = 2
+        ext_cm_CommandLine = 3
+    End Enum
+
+    Public Enum ext_DisconnectMode
+        ext_dm_HostShutdown = 0
+        ext_dm_UserClosed = 1
+    End Enum
+
+    Public Interface IDTExtensibility2
+        Sub OnConnection(Application As Object, ConnectMode As ext_ConnectMode, AddInInst As Object, ByRef custom As Array)
+        Sub OnDisconnection(RemoveMode As ext_DisconnectMode, ByRef custom As Array)
+        Sub OnAddInsUpdate(ByRef custom As Array)
+        Sub OnStartupComplete(ByRef custom As Array)
+        Sub OnBeginShutdown(ByRef custom As Array)
+    End Interface
+
+End Namespace
+
 Namespace Microsoft.Office.Core
 
     Public Interface CommandBars
@@ -194,6 +220,15 @@ Namespace Microsoft.Office.Core
     Public Interface IRibbonUI
         Sub Invalidate()
         Sub InvalidateControl(ControlID As String)
+        Sub ActivateTab(ControlID As String)
+    End Interface
+
+    Public Interface IRibbonExtensibility
+        Function GetCustomUI(RibbonID As String) As String
+    End Interface
+
+    Public Interface ICustomTaskPaneConsumer
+        Sub CTPFactoryAvailable(CTPFactoryInst As ICTPFactory)
     End Interface
 
     Public Enum MsoCTPDockPosition
