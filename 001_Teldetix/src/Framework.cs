@@ -52,11 +52,24 @@ namespace Teldetix
         }
     }
 
-    public static class StringExtension
+    public static class Global
+    {
+        /// <summary>
+        /// The culture that settings and stored numbers are written and read with.
+        /// </summary>
+        public static readonly System.Globalization.CultureInfo DefaultCultureInfo = System.Globalization.CultureInfo.InvariantCulture;
+    }
+
+    public static class Extensions
     {
         public static bool IsNullOrWhiteSpace(this string value)
         {
             return string.IsNullOrWhiteSpace(value);
+        }
+
+        public static string ToStringIC(this int value)
+        {
+            return value.ToString(Global.DefaultCultureInfo);
         }
     }
 

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Xml.Linq;
-using Common.Export;
-using Common.Extensions;
-using Teldetix.Constants;
-using Teldetix.Ntable.Enums;
 
 namespace Teldetix.Ntable
 {

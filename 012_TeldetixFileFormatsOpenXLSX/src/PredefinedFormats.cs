@@ -28,42 +28,42 @@ namespace Teldetix.FileFormats.OpenXLSX
         {
             switch (dataFormat.DataType)
             {
-                case DataTypes.Line: return 50;
+                case DataTypes.Text: return 50;
                 // Number styles are laid out consecutively from 78 by decimal places, so 2
                 // decimals gives 80; the valid range is bounded by the stylesheet's entries.
-                case DataTypes.Number: return (uint)(78 + dataFormat.DecimalPlaces);
+                case DataTypes.Numeric: return (uint)(78 + dataFormat.DecimalPlaces);
                     
                 case DataTypes.DateTime:
                     switch (dataFormat.DateTimeFormat)
                     {
-                        // DateTime
-                        case DateTimeFormats.ddmmmyyyy_hmm: return 51U;
-                        case DateTimeFormats.ddmmmyyyy_hmmss: return 52U;
-                        case DateTimeFormats.ddmmyyyy_hmm: return 53U;
-                        case DateTimeFormats.ddmmyyyy_hmmss: return 54U;
-                        case DateTimeFormats.yymmdd_hmm: return 55U;
-                        case DateTimeFormats.yymmdd_hmmss: return 56U;
-                        case DateTimeFormats.mmmyy: return 57U;
-                        case DateTimeFormats.mmmyyyy: return 58U;
-                        case DateTimeFormats.yyddmm_hmm: return 59U;
-                        case DateTimeFormats.yyddmm_hmmss: return 60U;
-                        case DateTimeFormats.hmmss: return 61U;
-                        case DateTimeFormats.hmmssff: return 62U;
+                        // Dates
+                        case DateTimeFormats.dd_mmm_yy: return 51U;
+                        case DateTimeFormats.dd_mmm_yyyy: return 52U;
+                        case DateTimeFormats.dd_mm_yy: return 53U;
+                        case DateTimeFormats.dd_mm_yyyy: return 54U;
+                        case DateTimeFormats.yy_mm_dd: return 55U;
+                        case DateTimeFormats.yyyy_mm_dd: return 56U;
+                        case DateTimeFormats.mm_dd_yy: return 57U;
+                        case DateTimeFormats.mm_dd_yyyy: return 58U;
+                        case DateTimeFormats.yy_dd_mm: return 59U;
+                        case DateTimeFormats.yyyy_dd_mm: return 60U;
+                        case DateTimeFormats.mmm_yy: return 61U;
+                        case DateTimeFormats.mmm_yyyy: return 62U;
 
-                            // Date:
-                        case DateTimeFormats.ddmmmyyyy: return 65U;
-                        case DateTimeFormats.ddmmmyy: return 66U;
-                        case DateTimeFormats.ddmmyyyy: return 67U;
-                        case DateTimeFormats.ddmmyy: return 68U;
-                        case DateTimeFormats.yymmdd: return 69U;
-                        case DateTimeFormats.yyyymmdd: return 70U;
-                        case DateTimeFormats.mmddyy: return 71U;
-                        case DateTimeFormats.mmddyyyy: return 72U;
-                        case DateTimeFormats.yyddmm: return 73U;
-                        case DateTimeFormats.yyyyddmm: return 74U;
-                        case DateTimeFormats.mmmyy2: return 75U;
-                        case DateTimeFormats.mmmyyyy2: return 76U;
-                        case DateTimeFormats.dmmmy: return 77U;
+                        // Dates with times, times, days and months
+                        case DateTimeFormats.dd_mmm_yyyy_h_mm: return 65U;
+                        case DateTimeFormats.dd_mmm_yyyy_h_mm_ss: return 66U;
+                        case DateTimeFormats.dd_mmm_yyyy_h_mm_ss_00: return 67U;
+                        case DateTimeFormats.h_mm: return 68U;
+                        case DateTimeFormats.h_mm_ss: return 69U;
+                        case DateTimeFormats.h_mm_ss_00: return 70U;
+                        case DateTimeFormats.dd_mm_h_mm: return 71U;
+                        case DateTimeFormats.dd_mm_h_mm_ss: return 72U;
+                        case DateTimeFormats.dd_mm_h_mm_ss_00: return 73U;
+                        case DateTimeFormats.ddd: return 74U;
+                        case DateTimeFormats.dddd: return 75U;
+                        case DateTimeFormats.mmm: return 76U;
+                        case DateTimeFormats.mmmm: return 77U;
                         // Unlisted date formats use the day-month-year date style.
                         default: return 65U;
                     }

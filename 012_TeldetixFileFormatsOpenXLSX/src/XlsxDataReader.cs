@@ -6,7 +6,6 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Teldetix.Survey;
-using Teldetix.FileFormats.OpenXLSX.Tools;
 using System.IO;
 using System.Diagnostics;
 
@@ -226,7 +225,7 @@ namespace Teldetix.FileFormats.OpenXLSX
 						else if (DateTime.TryParse(value, out dtVal))
 						{
 							q.DataType = Teldetix.Survey.DataTypes.DateTime;
-							q.DataFormat.DateTimeFormat = DateTimeFormats.Date;
+							q.DataFormat.DateTimeFormat = DateTimeFormats.dd_mm_yyyy;
 						}
 						else
 						{

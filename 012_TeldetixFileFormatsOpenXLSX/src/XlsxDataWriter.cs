@@ -149,11 +149,11 @@ namespace Teldetix.FileFormats.OpenXLSX
                 // as inline text.
                 switch (q.DataType)
                 {
-                    case Teldetix.Survey.DataTypes.Date:
+                    case Teldetix.Survey.DataTypes.DateTime:
                         cell.DataType = XlsxDataWriter.DataTypes.Numeric;
                         _writer.WriteElement(column2);
                         break;
-                    case Teldetix.Survey.DataTypes.Decimal:
+                    case Teldetix.Survey.DataTypes.Numeric:
                         cell.DataType = XlsxDataWriter.DataTypes.Numeric;
                         _writer.WriteElement(column1);
                         break;
@@ -204,7 +204,7 @@ namespace Teldetix.FileFormats.OpenXLSX
             CellValue cellValue = cell.CellValue = new CellValue();
             cell.DataType = XlsxDataWriter.DataTypes.Text;
             var labelFormat = new DataFormat {
-                DataType = Teldetix.Survey.DataTypes.Memo,
+                DataType = Teldetix.Survey.DataTypes.Text,
                 DecimalPlaces = 0
             };
             // Header cells use the memo format so names and labels display as text whatever the

@@ -1,4 +1,3 @@
-using Teldetix.FileFormats.SPSS;
 
 namespace Teldetix.FileFormats
 {

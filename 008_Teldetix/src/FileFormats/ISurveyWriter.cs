@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Teldetix.Survey;
-using Teldetix.FileFormats.SPSS.SpssDataset;
-using Teldetix.FileFormats.SPSS.FileParser;
 
 namespace Teldetix.FileFormats
 {

@@ -1,4 +1,5 @@
 using System;
+using Teldetix.Errors;
 
 namespace Teldetix.Ntable.Errors
 {
