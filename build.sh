@@ -12,5 +12,6 @@ if [ "${1:-}" = "test" ]; then
     mono stubs/WebService/bin/Debug/net48/WebService.exe 8731 "$WEBSERVICE_STORAGE" &
     server=$!
     trap 'kill $server 2>/dev/null; rm -rf "$WEBSERVICE_STORAGE"' EXIT
+    for _ in $(seq 50); do (echo > /dev/tcp/127.0.0.1/8731) 2>/dev/null && break; sleep 0.2; done
     xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.dll
 fi
