@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -160,7 +161,7 @@ namespace Teldetix
                 {
                     System.Diagnostics.Trace.TraceError(ex.ToString());
                     if (reportErrors)
-                        ExecSafeInMainThread(() => throw new AggregateException(ex));
+                        ExecSafeInMainThread(() => ExceptionDispatchInfo.Capture(ex).Throw());
                 }
             });
         }

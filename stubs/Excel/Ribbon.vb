@@ -1,21 +1,17 @@
 ' Stand-in for the spreadsheet program: the host's side of a loaded ribbon, handed to the add-in's
 ' callbacks (see Application.vb).
-Imports System.Collections.Generic
-
 Namespace Microsoft.Office.Core
 
     Public Class RibbonUI
         Implements IRibbonUI
 
-        Public ReadOnly Invalidated As New List(Of String)
         Public Property ActiveTab As String
 
+        ''' <summary>There is nothing drawn here to draw again.</summary>
         Public Sub Invalidate() Implements IRibbonUI.Invalidate
-            Invalidated.Add("*")
         End Sub
 
         Public Sub InvalidateControl(ControlID As String) Implements IRibbonUI.InvalidateControl
-            Invalidated.Add(ControlID)
         End Sub
 
         Public Sub ActivateTab(ControlID As String) Implements IRibbonUI.ActivateTab

@@ -1,8 +1,6 @@
 // Stand-in for WindowsAPICodePack's taskbar progress (Microsoft.WindowsAPICodePack.Taskbar).
-// There is no taskbar on this machine: the state and value asked for are kept per window and
-// nothing is drawn.
+// There is no taskbar on this machine: nothing is shown.
 using System;
-using System.Collections.Generic;
 
 namespace Microsoft.WindowsAPICodePack.Taskbar
 {
@@ -19,12 +17,8 @@ namespace Microsoft.WindowsAPICodePack.Taskbar
     {
         public static TaskbarManager Instance { get; } = new TaskbarManager();
 
-        private readonly Dictionary<IntPtr, TaskbarProgressBarState> _states = new Dictionary<IntPtr, TaskbarProgressBarState>();
-
         public void SetProgressState(TaskbarProgressBarState state, IntPtr windowHandle)
         {
-            lock (_states)
-                _states[windowHandle] = state;
         }
 
         public void SetProgressValue(int currentValue, int maximumValue, IntPtr windowHandle)
