@@ -147,11 +147,11 @@ namespace Teldetix
 
         /// <summary>
         /// Runs the action on a pool thread. An exception it throws is reported on the main thread
-        /// through the pipeline, or only traced.
+        /// through the pipeline, which also traces it, or only traced.
         /// </summary>
-        public static Task ExecAsync(Action action, bool reportErrors = true)
+        public static void ExecAsync(Action action, bool reportErrors = true)
         {
-            return Task.Run(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -159,9 +159,10 @@ namespace Teldetix
                 }
                 catch (Exception ex)
                 {
-                    System.Diagnostics.Trace.TraceError(ex.ToString());
                     if (reportErrors)
                         ExecSafeInMainThread(() => ExceptionDispatchInfo.Capture(ex).Throw());
+                    else
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                 }
             });
         }
