@@ -15,7 +15,6 @@ Namespace Microsoft.Office.Interop.Excel
         Default ReadOnly Property Item(RowIndex As Object, <[Optional], DefaultParameterValue(Nothing)> ColumnIndex As Object) As Range
         ReadOnly Property Value As Object
         Property Value(<[Optional], DefaultParameterValue(Nothing)> RangeValueDataType As Object) As Object
-        ReadOnly Property Text As Object
         ReadOnly Property AddressLocal As String
         ReadOnly Property Row As Integer
         ReadOnly Property Column As Integer
@@ -165,13 +164,6 @@ Namespace Microsoft.Office.Interop.Excel
                 Sheet.Values(Key(row, column)) = value
             End If
         End Sub
-
-        Public ReadOnly Property Text As Object Implements Range.Text
-            Get
-                Dim value = Me.Value(Nothing)
-                Return If(TypeOf value Is Array, Nothing, Convert.ToString(value, Globalization.CultureInfo.CurrentCulture))
-            End Get
-        End Property
 
         Public ReadOnly Property AddressLocal As String Implements Range.AddressLocal
             Get
