@@ -43,6 +43,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AProgressWindowClosedAgainAfterACancelIsHiddenForReuse()
+        {
+            using (var window = new ProgressWindow())
+            {
+                window.Show();
+                window.ButtonCancel.Enabled = false;
+                window.Close();
+                Assert.False(window.IsDisposed);
+                Assert.False(window.Visible);
+                Assert.True(window.ButtonCancel.Enabled);
+            }
+        }
+
+        [Fact]
         public void DataFilesAreWrittenReadAndLockedWhileWritten()
         {
             var data = new List<string> { "a", "b" };
@@ -125,6 +139,12 @@ namespace Tests
             Assert.Throws<ApplicationException>(() => Util.ColumnNumber("ABCD"));
             Assert.Equal("aA", Util.ColumnLetterCaseSensitive(79));
             Assert.Equal(79, Util.ColumnNumberCaseSensitive("aA"));
+
+            Assert.False(Conditions.FileOrDirNameIsValid("prn"));
+            Assert.False(Conditions.FileOrDirNameIsValid("Com1.txt"));
+            Assert.True(Conditions.FileOrDirNameIsValid("Printer.txt"));
+            Assert.Equal("Total: $1 (b)", "Sum: $1 (a)".ReplaceInsensitive("SUM: $1 (A)", "Total: $1 (b)"));
+            Assert.Equal("axb", "axb".ReplaceInsensitive("a.b", "c"));
         }
 
         [Fact]

@@ -4,11 +4,16 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
 using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
+using Spreadsheet = DocumentFormat.OpenXml.Spreadsheet;
 using Teldetix.FileFormats;
 using Teldetix.FileFormats.OpenXLSX;
 using Teldetix.Ntable;
+using Teldetix.Ntable.Export;
 using Teldetix.Survey;
+using Teldetix.Utils;
 using Xunit;
 
 namespace Tests
@@ -85,6 +90,34 @@ namespace Tests
 
             Assert.Equal("Q1", readQuestions.Single().Name);
             Assert.Equal(new object[] { 3.0 }, readResponses.Single());
+        }
+
+        [Fact]
+        public void InlineStringRowsAreReadAndChartSheetsAreNotOffered()
+        {
+            var stream = new MemoryStream();
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                WorkbookPart workbookPart = document.AddWorkbookPart();
+                workbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Spreadsheet.Stylesheet();
+                WorksheetPart worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
+                worksheetPart.Worksheet = new Spreadsheet.Worksheet(new Spreadsheet.SheetData(InlineRow("Q1"), InlineRow("yes")));
+                ChartsheetPart chartsheetPart = workbookPart.AddNewPart<ChartsheetPart>();
+                chartsheetPart.Chartsheet = new Spreadsheet.Chartsheet();
+                workbookPart.Workbook = new Spreadsheet.Workbook(new Spreadsheet.Sheets(
+                    new Spreadsheet.Sheet { Id = workbookPart.GetIdOfPart(worksheetPart), SheetId = 1, Name = "Data" },
+                    new Spreadsheet.Sheet { Id = workbookPart.GetIdOfPart(chartsheetPart), SheetId = 2, Name = "Chart" }));
+            }
+
+            Assert.Equal(new[] { "Data" }, XlsxDataReader.GetSheets(new MemoryStream(stream.ToArray())).Values);
+            var (readQuestions, readResponses) = Read(new MemoryStream(stream.ToArray()));
+            Assert.Equal("Q1", readQuestions.Single().Name);
+            Assert.Equal(new object[] { "yes" }, readResponses.Single());
+        }
+
+        private static Spreadsheet.Row InlineRow(string text)
+        {
+            return new Spreadsheet.Row(new Cell { DataType = Spreadsheet.CellValues.InlineString, InlineString = new Spreadsheet.InlineString(new Spreadsheet.Text(text)) });
         }
 
         [Fact]
@@ -166,6 +199,23 @@ namespace Tests
 
             read.Table.LowBasisValue = null;
             Assert.Null(read.Table.LowBasisValue);
+
+            var older = new OptionsWrapper(XDocument.Parse(
+                "<Root><Source><SelectedType>EFS Surveys (Questback)</SelectedType><Types>" +
+                "<SourceType Name=\"Confirmit Survey Software (Confirmit)\"><Separator>;</Separator></SourceType>" +
+                "</Types></Source></Root>"), false);
+            Assert.Equal(OriginFormat.EFS, older.Source.SelectedType);
+            Assert.Equal(";", older.Source.GetTypeParams(OriginFormat.Confirmit)["Separator"]);
+        }
+
+        [Fact]
+        public void ExportSettingsKeepTheirTreesUnderTheStoredContractNamespace()
+        {
+            var settings = ("<ExportStoredStruct xmlns=\"http://schemas.datacontract.org/2004/07/Tabulator.Export\">" +
+                "<SourceCrossBreaks><Items><ItemSkeleton><Name>Age</Name><Uid>7</Uid></ItemSkeleton></Items>" +
+                "<Name>Total</Name></SourceCrossBreaks></ExportStoredStruct>").DeserializeDataContract<ExportStoredStruct>();
+            Assert.Equal("Total", settings.SourceCrossBreaks.Name);
+            Assert.Equal("Age", settings.SourceCrossBreaks.FindByUid(7).Name);
         }
 
         [Fact]

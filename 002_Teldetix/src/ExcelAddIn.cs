@@ -157,7 +157,9 @@ namespace Teldetix
 
             throw new UnexpectedEndException();
           }
-          return func();
+          T result = func();
+          ProcessEnding();
+          return result;
         }
         catch (EndException ex)
         {

@@ -109,10 +109,10 @@ namespace Teldetix
       string from,
       string to)
     {
-      // Only square brackets are escaped. Other regex metacharacters in the from string keep their
-      // regex meaning, and to is still read as a replacement pattern.
-      from = from.Replace("[", @"\[");
-      from = from.Replace("]", @"\]");
+      // Both strings are taken literally: pattern characters in from are escaped, and a "$" in to
+      // is doubled so it is not read as a substitution.
+      from = System.Text.RegularExpressions.Regex.Escape(from);
+      to = to.Replace("$", "$$");
       return System.Text.RegularExpressions.Regex.Replace(
         str, from, to,
         System.Text.RegularExpressions.RegexOptions.IgnoreCase);

@@ -26,7 +26,7 @@ namespace Teldetix
             // starts the clock.
             if (StartTime.HasValue==false)
                 StartTime = DateTime.Now;
-            if (_window==null || _window.Disposing)
+            if (_window==null || _window.Disposing || _window.IsDisposed)
             {
                 // A new window always restarts the clock, even if StartTime was already set.
                 StartTime = DateTime.Now;
@@ -38,7 +38,7 @@ namespace Teldetix
                                                    windowShownEvent.Set();
                                                    Dispatcher.Run();
                                                });
-                _windowThread.SetApartmentState(ApartmentState.MTA);
+                _windowThread.SetApartmentState(ApartmentState.STA);
                 _windowThread.IsBackground = true;
                 _windowThread.Start();
                 // Blocks until the form has been shown, so callers never reach a window without a

@@ -213,6 +213,7 @@ namespace Teldetix
 			// it, so it can be reused.
 			if (ButtonCancel.Enabled==false)
 			{
+				e.Cancel = true;
 				HideProgressInvokeHelper();
 				return;
 			}

@@ -53,10 +53,10 @@ namespace Teldetix.Ntable.Export
     }
 
     /// <summary>
-    /// No namespace is given here, so the contract namespace follows the CLR namespace; moving or
-    /// renaming the class breaks reading of stored trees.
+    /// The contract namespace is fixed like the others', so stored trees keep matching however the
+    /// class is moved or renamed.
     /// </summary>
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class ItemSkeleton
     {
         [DataMember]
@@ -124,7 +124,7 @@ namespace Teldetix.Ntable.Export
         }
     }
 
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class PrintOptionsSkeleton
     {
         [DataMember]
@@ -149,7 +149,7 @@ namespace Teldetix.Ntable.Export
         public bool PageLayoutView { get; set; }
     }
 
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class RegistrySkeleton
     {
         [DataMember]

@@ -109,6 +109,9 @@ namespace Teldetix
         //отключение слежения за файлом
         if (useFileWatcher)
           _filesWatcher[fileName] = false;
+        // A fresh profile has no data folder yet, and a missing folder would fail every retry.
+        if (useFileWatcher)
+          Directory.CreateDirectory(_folderPath);
         while (sw == null)
           try
           {

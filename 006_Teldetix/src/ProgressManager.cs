@@ -16,8 +16,8 @@ namespace Teldetix
         public static DateTime? StartTime { get; set; }
 
         /// <summary>
-        /// Creates the window on first use or after the previous one began disposing, so every
-        /// property or method below may open a new progress window.
+        /// Creates the window on first use or after the previous one began disposing or was
+        /// disposed, so every property or method below may open a new progress window.
         /// </summary>
         private static ProgressWindow GetOrCreateWindow()
         {
@@ -26,7 +26,7 @@ namespace Teldetix
                 StartTime = DateTime.Now;
             }
 
-            if (_window == null || _window.Disposing)
+            if (_window == null || _window.Disposing || _window.IsDisposed)
             {
                 // A new window always restarts the elapsed-time clock, even when StartTime was
                 // already set.
@@ -43,7 +43,7 @@ namespace Teldetix
                     windowShownEvent.Set();
                     Dispatcher.Run();
                 });
-                _windowThread.SetApartmentState(ApartmentState.MTA);
+                _windowThread.SetApartmentState(ApartmentState.STA);
                 _windowThread.IsBackground = true;
                 _windowThread.Start();
 

@@ -180,6 +180,7 @@ namespace Teldetix
 
             if (!ButtonCancel.Enabled)
             {
+                e.Cancel = true;
                 HideProgressInvokeHelper();
                 return;
             }

@@ -17,13 +17,13 @@ namespace Teldetix
 		/// directory names. They are prohibited by Windows OS.
 		/// </summary>
 		private const string Regexp = "^(" +
-									  "PRN\\." + "|" +
-									  "AUX\\." + "|" +
-									  "NUL\\." + "|" +
-									  "CON\\." + "|" +
-									  "COM[1-9]\\." + "|" +
-									  "LPT[1-9]\\." +
-									  ")";
+									  "PRN" + "|" +
+									  "AUX" + "|" +
+									  "NUL" + "|" +
+									  "CON" + "|" +
+									  "COM[1-9]" + "|" +
+									  "LPT[1-9]" +
+									  ")(\\.|$)";
 
 		/// <summary>
 		/// Regular expression for matching unsupported file and directory names.
@@ -36,8 +36,8 @@ namespace Teldetix
 		#endregion
 
 		/// <summary>
-		/// A name like "prn.TXT" is rejected because the regex matches a reserved device name
-		/// followed by a dot, with case ignored.
+		/// A name like "prn.TXT" or "prn" is rejected because the regex matches a reserved device
+		/// name alone or followed by a dot, with case ignored.
 		/// </summary>
 		public static bool FileOrDirNameIsValid(string name)
 		{

@@ -28,16 +28,14 @@ namespace Teldetix.Ntable.MainWizard
         {
             this.Info = new SmartComboField();
 
-            // Every item subscribes to a static event and nothing here unsubscribes it, so removed
-            // items stay reachable and keep receiving list updates.
+            // Every item subscribes to a static event; Remove unsubscribes it again.
             DictionaryChanged += this.OnDictionaryChanged;
             if (!_dictionary.ContainsKey(mainWizardEngine))
             {
                 Dict dict = new Dict(mainWizardEngine);
                 _dictionary[mainWizardEngine] = dict;
-                // Only the first item created for an engine hooks the language change, and that
-                // item refreshes only its own PossibleValues.
-                LangResource.Changed += () => this.OnDictionaryChanged(mainWizardEngine, dict.List);
+                // The language change is hooked once per engine and refreshes every item of it.
+                LangResource.Changed += () => DictionaryChanged?.Invoke(mainWizardEngine, dict.List);
             }
 
             Dict d = _dictionary[mainWizardEngine];
@@ -74,6 +72,7 @@ namespace Teldetix.Ntable.MainWizard
             // Detaching first stops later value changes from updating the shared list. The item's
             // last value stays in Dict and is still suggested.
             this.Info.ValueChanged -= this.Info_ValueChanged;
+            DictionaryChanged -= this.OnDictionaryChanged;
             this.RemoveThisItemRequest?.Invoke(this);
         }
 

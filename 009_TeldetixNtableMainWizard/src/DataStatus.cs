@@ -58,8 +58,7 @@ namespace Teldetix.Ntable.MainWizard
         // Any status change drops the old message. Callers that want a message must set it after
         // the status.
         Message = null;
-        // While Approve runs, change events are held back so that parents are not recomputed once
-        // per child.
+        // While Approve runs, change events are held back; Approve raises them once at its end.
         if (!_dontRaiseStatusChanged)
         {
           NotifyPropertyChanged("Status");
@@ -102,9 +101,9 @@ namespace Teldetix.Ntable.MainWizard
     readonly List<DataStatus> _subStatuses = new List<DataStatus>();
     void OnSubStatusChanged(int newStatus)
     {
-      // The parent always mirrors the most severe sub-status. The argument is ignored and the
-      // whole list is rescanned.
-      Status = _subStatuses.Max(s => s.Status);
+      // The parent always mirrors the most severe sub-status, and goes back to Normal when none is
+      // left. The argument is ignored and the whole list is rescanned.
+      Status = _subStatuses.Select(s => s.Status).DefaultIfEmpty(Normal).Max();
     }
     public void AddSubStatus(DataStatus dataStatus)
     {
@@ -117,7 +116,6 @@ namespace Teldetix.Ntable.MainWizard
     {
       _subStatuses.Remove(dataStatus);
       dataStatus.StatusChanged -= OnSubStatusChanged;
-      // If the list is now empty, Max throws InvalidOperationException.
       OnSubStatusChanged(Status);
     }
     
@@ -128,6 +126,7 @@ namespace Teldetix.Ntable.MainWizard
     /// </summary>
     public void Approve()
     {
+      var oldStatus = _status;
       _dontRaiseStatusChanged = true;
 
       if (_subStatuses.Count > 0)
@@ -139,6 +138,11 @@ namespace Teldetix.Ntable.MainWizard
       else if (Status == Normal)
         Status = Approved;
       _dontRaiseStatusChanged = false;
+      // The change held back is raised once now: the setter is given the new status again over
+      // the old one.
+      var approvedStatus = _status;
+      _status = oldStatus;
+      Status = approvedStatus;
     }
   }
 }

@@ -84,8 +84,8 @@ namespace Teldetix.Ntable.MainWizard
 
 		/// <summary>
 		/// Sums the totals over all ranges and compares the sum with Abs within 1e-8. A range that
-		/// throws adds nothing to the sum. A null Abs counts as a mismatch. An item that cannot
-		/// calculate passes, with a null total.
+		/// throws or yields no result adds nothing to the sum. A null Abs counts as a mismatch. An
+		/// item that cannot calculate passes, with a null total.
 		/// </summary>
 		public bool CheckTotal(string[] ranges, out double? total)
 		{
@@ -96,9 +96,7 @@ namespace Teldetix.Ntable.MainWizard
 				{
 					try
 					{
-						// If a range yields a null Result1, the lifted addition makes total null,
-						// and total.Value below then throws.
-						total += Calculate(r, TabulationType.OnlyForAbs).Result1;
+						total += Calculate(r, TabulationType.OnlyForAbs).Result1 ?? 0;
 					}
 					catch { }
 				}

@@ -391,11 +391,16 @@ namespace Teldetix.Ntable.MainWizard
         {
             AddIn.ExecSafe(() =>
             {
+                // A column added and removed again within one batch cancels out, either way round.
                 if (e.NewItems != null)
-                    _newItems.AddRange(e.NewItems.Cast<string>().ToArray());
+                    foreach (var item in e.NewItems.Cast<string>())
+                        if (!_oldItems.Remove(item))
+                            _newItems.Add(item);
 
                 if (e.OldItems != null)
-                    _oldItems.AddRange(e.OldItems.Cast<string>().ToArray());
+                    foreach (var item in e.OldItems.Cast<string>())
+                        if (!_newItems.Remove(item))
+                            _oldItems.Add(item);
 
                 Action action = () =>
                 {
@@ -407,8 +412,6 @@ namespace Teldetix.Ntable.MainWizard
                     _newItems.Clear();
                     _oldItems.Clear();
 
-                    // Adds are applied before removes, so a column added and then removed within
-                    // one batch ends up removed.
                     _query_Open.AddToSelectedColumns(newItems);
                     _query_Open.RemoveFromSelectedColumns(oldItems);
                 };

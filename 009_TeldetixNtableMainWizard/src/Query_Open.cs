@@ -49,14 +49,15 @@ namespace Teldetix.Ntable.MainWizard
                 if (_skeleton == null)
                     _skeleton = new QuerySkeleton();
 
-                for (int c = 0; c < SelectedColumns.Length; c++)
+                int columnCount = SelectedColumns?.Length ?? 0;
+                for (int c = 0; c < columnCount; c++)
                 {
                     if (_skeleton.Entries.Count <= c)
                         _skeleton.Entries.Add(new QuerySkeleton.Entry());
                     _skeleton.Entries[c].Column = new FieldSkeleton() { Text = SelectedColumns[c] };
                 }
-                if (_skeleton.Entries.Count > SelectedColumns.Length)
-                    _skeleton.Entries = _skeleton.Entries.Take(SelectedColumns.Length).ToList();
+                if (_skeleton.Entries.Count > columnCount)
+                    _skeleton.Entries = _skeleton.Entries.Take(columnCount).ToList();
 
                 _skeleton.Range_Open = this.Range.Skeleton;
                 _skeleton.Restriction = this.Restriction.Query.Value;
@@ -156,9 +157,9 @@ namespace Teldetix.Ntable.MainWizard
                 total = 0;
                 foreach (var r in ranges)
                 {
-                    // A range that fails to calculate adds nothing to the total instead of
-                    // aborting the check.
-                    try { total += (Calculate(r, TabulationType.Sum)).Result1; } catch { }
+                    // A range that fails to calculate or yields no result adds nothing to the total
+                    // instead of aborting the check.
+                    try { total += (Calculate(r, TabulationType.Sum)).Result1 ?? 0; } catch { }
                 }
                 if (Abs != null)
                 {

@@ -731,6 +731,7 @@ namespace Teldetix.Ntable.MainWizard
             newQuestion.RepositionRequest += this.Question_RepositionRequest;
 
             this.Questions.Insert(oldIndex, newQuestion);
+            this.CheckNumberUniq();
             this.CurrentQuestion = newQuestion;
         }
 

@@ -108,7 +108,9 @@ namespace Teldetix.Ntable
                             // cancel selected operation
                             throw new UnexpectedEndException();
                         }
-                        return func();
+                        T result = func();
+                        ExceptionManager.ProcessEnding();
+                        return result;
                     }
                     catch (EndException e) { ExceptionManager.ProcessException(e); }
                     catch (UnexpectedEndException e) { if (Debugger.IsAttached) throw; ExceptionManager.ProcessException(e); }

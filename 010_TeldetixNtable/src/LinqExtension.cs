@@ -120,11 +120,10 @@ namespace Teldetix.Ntable
 
         public static string ReplaceInsensitive(this String str, String from, String to)
         {
-            // Only square brackets are escaped; other regex metacharacters in from still act as
-            // pattern syntax.
-            from = from
-                .Replace("[", @"\[")
-                .Replace("]", @"\]");
+            // Both strings are taken literally: pattern characters in from are escaped, and a "$"
+            // in to is doubled so it is not read as a substitution.
+            from = Regex.Escape(from);
+            to = to.Replace("$", "$$");
 
             return Regex.Replace(str, from, to, RegexOptions.IgnoreCase);
         }

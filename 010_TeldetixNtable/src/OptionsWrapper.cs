@@ -219,23 +219,22 @@ namespace Teldetix.Ntable
                 {
                     XElement.Add(new XElement(TypesStr));
                     _types = XElement.Element(TypesStr);
+                }
 
-                    // Correct wrong with enum OriginFormat, I don't want to break verions compatibilities
+                // Correct wrong with enum OriginFormat, I don't want to break verions compatibilities
 
-                    var selectedElement = XElement.Element(SelectedTypeStr);
-                    if (selectedElement?.Value == "Confirmit Survey Software (Confirmit)") selectedElement.Value = OriginFormat.Confirmit.ToString();
-                    if (selectedElement?.Value == "EFS Surveys (Questback)" || selectedElement?.Value == "EFS Surveys from Questback") selectedElement.Value = OriginFormat.EFS.ToString();
+                var selectedElement = XElement.Element(SelectedTypeStr);
+                if (selectedElement?.Value == "Confirmit Survey Software (Confirmit)") selectedElement.Value = OriginFormat.Confirmit.ToString();
+                if (selectedElement?.Value == "EFS Surveys (Questback)" || selectedElement?.Value == "EFS Surveys from Questback") selectedElement.Value = OriginFormat.EFS.ToString();
 
-                    foreach (var element in _types.Elements())
-                    {
-                        var nameAttribute = element.Attribute(AttributeNameStr);
-                        if (nameAttribute == null)
-                            continue;
+                foreach (var element in _types.Elements())
+                {
+                    var nameAttribute = element.Attribute(AttributeNameStr);
+                    if (nameAttribute == null)
+                        continue;
 
-                        if (nameAttribute.Value == "Confirmit Survey Software (Confirmit)") nameAttribute.Value = OriginFormat.Confirmit.ToString();
-                        if (nameAttribute.Value == "EFS Surveys (Questback)" || nameAttribute.Value == "EFS Surveys from Questback") nameAttribute.Value = OriginFormat.EFS.ToString();
-                    }
-                    
+                    if (nameAttribute.Value == "Confirmit Survey Software (Confirmit)") nameAttribute.Value = OriginFormat.Confirmit.ToString();
+                    if (nameAttribute.Value == "EFS Surveys (Questback)" || nameAttribute.Value == "EFS Surveys from Questback") nameAttribute.Value = OriginFormat.EFS.ToString();
                 }
             }
 

@@ -34,7 +34,16 @@ namespace Teldetix.FileFormats.OpenXLSX
 			if (String.IsNullOrEmpty(sheetID))
 				_worksheetPart = wbPart.WorksheetParts.First();
 			else
-				_worksheetPart = (WorksheetPart)wbPart.GetPartById(sheetID);
+				try
+				{
+					_worksheetPart = (WorksheetPart)wbPart.GetPartById(sheetID);
+				}
+				catch
+				{
+					// A chart sheet or an unknown id: the opened document is closed again.
+					_document.Dispose();
+					throw;
+				}
 		}
 
 		public void Dispose()
@@ -345,9 +354,9 @@ namespace Teldetix.FileFormats.OpenXLSX
 							if (rowCount <= _headerRowsCount) continue;
 							var row = (Row)reader.LoadCurrentElement();
 							var cells = row.Descendants<Cell>();
-							// Rows where no cell holds a value are skipped, so blank formatted
-							// rows produce no response.
-							if (!cells.Any(c => c.CellValue != null)) continue;
+							// Rows where no cell holds a value or an inline string are skipped, so
+							// blank formatted rows produce no response.
+							if (!cells.Any(c => c.CellValue != null || c.InlineString != null)) continue;
 
 							// Each row is yielded as a lazy sequence, so it has to be read before
 							// the outer enumeration moves on.
@@ -367,8 +376,10 @@ namespace Teldetix.FileFormats.OpenXLSX
 				{
 					foreach (Sheet sheet in doc.WorkbookPart.Workbook.Sheets)
 					{
-						// A sheet with no state attribute counts as visible.
-						if (sheet.State == null || sheet.State.Value == SheetStateValues.Visible)
+						// A sheet with no state attribute counts as visible. Only worksheets are
+						// offered: chart sheets hold no data to read.
+						if ((sheet.State == null || sheet.State.Value == SheetStateValues.Visible)
+							&& doc.WorkbookPart.GetPartById(sheet.Id) is WorksheetPart)
 						{
 							sheets[sheet.Id] = sheet.Name;
 						}

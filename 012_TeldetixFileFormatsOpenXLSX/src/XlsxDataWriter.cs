@@ -77,6 +77,7 @@ namespace Teldetix.FileFormats.OpenXLSX
         public void Dispose()
         {            
             _writer.Dispose();
+            _stringsWriter.Dispose();
             _document.Dispose();
         }
                                 

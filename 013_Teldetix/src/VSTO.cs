@@ -618,14 +618,13 @@ namespace Teldetix.VSTO.Excel.Native
         }
 
         /// <summary>
-        /// GetInt truncates the fractional value the application returns, so a tint of -0.5 reads
-        /// as 0.
+        /// A tint runs from -1 (darkest) to 1 (lightest), so it keeps its fraction.
         /// </summary>
-        public int TintAndShade
+        public double TintAndShade
         {
             get
             {
-                return GetInt(GetProperty("TintAndShade"));
+                return Convert.ToDouble(GetProperty("TintAndShade"));
             }
             set
             {
@@ -830,14 +829,14 @@ namespace Teldetix.VSTO.Excel.Native
         }
 
         /// <summary>
-        /// This cast fails when the application returns an underline style number rather than a
-        /// boolean.
+        /// The application returns an underline style number; any style but none
+        /// (xlUnderlineStyleNone, -4142) counts as underlined.
         /// </summary>
         public bool Underline
         {
             get
             {
-                return (bool)GetProperty("Underline");
+                return GetInt(GetProperty("Underline")) != -4142;
             }
             set
             {

@@ -92,8 +92,8 @@ namespace Teldetix.Utils
                     try
                     {
                         log.Clear();
-                        Add(@event: "Error", details: "Log file was overflowed and reseted", isImportant: true);
                         FileDataManager.Instance.WriteData(FileName, log);
+                        Add(@event: "Error", details: "Log file was overflowed and reseted", isImportant: true);
                     }
                     catch { }
                 }

@@ -44,15 +44,17 @@ namespace Teldetix.Controls
         {
             lock (_openWindows)
             {
-                // Disposing a form fires ReleaseWindow, which removes its entry, so the loop ends.
-                // If that removal fails, the loop never exits.
+                // Each entry is removed here before its form is disposed, so the loop ends even when
+                // ReleaseWindow fails or the form was already disposed and fires nothing.
                 while (_openWindows.Count > 0)
                 {
                     // The native window is actually released automatically; 
                     // it's only the reference that is needed for showing a modal window that is released here.
+                    var form = _openWindows.First().Key;
+                    _openWindows.Remove(form);
                     try
                     {
-                        _openWindows.First().Key.Dispose();
+                        form.Dispose();
                     }
                     catch {}
                 }

@@ -13,9 +13,16 @@ namespace Teldetix.Controls
     protected override void OnItemContainerStyleChanged(Style oldItemContainerStyle, Style newItemContainerStyle)
     {
       base.OnItemContainerStyleChanged(oldItemContainerStyle, newItemContainerStyle);
+      // A style already in use is sealed and takes no setters: a style based on it is set instead,
+      // which comes back here unsealed.
+      if (newItemContainerStyle != null && newItemContainerStyle.IsSealed)
+      {
+        ItemContainerStyle = new Style(newItemContainerStyle.TargetType, newItemContainerStyle);
+        return;
+      }
       // Every item container gets a Loaded hook so its layout can be adjusted once its template
       // exists.
-      newItemContainerStyle.Setters.Add(new EventSetter(LoadedEvent, new RoutedEventHandler(TreeViewItem_Loaded)));
+      newItemContainerStyle?.Setters.Add(new EventSetter(LoadedEvent, new RoutedEventHandler(TreeViewItem_Loaded)));
       PreviewMouseWheel += TreeView_PreviewMouseWheel;
     }
 

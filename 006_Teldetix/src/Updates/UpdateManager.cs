@@ -139,7 +139,15 @@ namespace Teldetix.Updates
             string fileNameWithExe = fileName + ".exe";
             File.Move(fileName, fileNameWithExe);
             WebClientExtended client = new WebClientExtended();
-            client.DownloadFile(url, fileNameWithExe);
+            try
+            {
+                client.DownloadFile(url, fileNameWithExe);
+            }
+            catch
+            {
+                File.Delete(fileNameWithExe);
+                throw;
+            }
             return fileNameWithExe;
         }
 

@@ -91,7 +91,7 @@ namespace Teldetix.Ntable.Export
     /// <summary>
     /// Node of a serializable cross-break tree; a node with null or empty Items is a leaf.
     /// </summary>
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class ItemSkeleton
     {
         [DataMember]
@@ -172,7 +172,7 @@ namespace Teldetix.Ntable.Export
         }
     }
 
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class PrintOptionsSkeleton
     {
         [DataMember]
@@ -207,7 +207,7 @@ namespace Teldetix.Ntable.Export
     /// <summary>
     /// A named cross-break tree; IsCurrent marks which registry is selected.
     /// </summary>
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tabulator.Export")]
     public class RegistrySkeleton
     {
         [DataMember]

@@ -42,9 +42,11 @@ namespace Teldetix.Ntable.NewProject
             set { DataContext = value; }
         }
 
+        private bool _tabConfirmed;
+
         /// <summary>
         /// The tab is validated and confirmed here before the index moves; OnSelectedTabChanging
-        /// then checks the same tab again on the move.
+        /// then lets the move pass without asking the same tab again.
         /// </summary>
         private void NextButton_Click(object sender, RoutedEventArgs e)
         {
@@ -54,7 +56,11 @@ namespace Teldetix.Ntable.NewProject
               if (tab != null)
                     goNext = tab.OnUnSelecting();
                 if (goNext)
+                {
+                    _tabConfirmed = true;
                     TabControl.SelectedIndex += 1;
+                    _tabConfirmed = false;
+                }
             });
         }
 
@@ -92,7 +98,7 @@ namespace Teldetix.Ntable.NewProject
         private void OnSelectedTabChanging(object sender, CurrentChangingEventArgs e)
         {
             var wTab = TabControl.SelectedContent as WizardTab;
-            if (wTab != null)
+            if (wTab != null && !_tabConfirmed)
             {
                 AddIn.ExecSafe(() => {
                   if (!wTab.OnUnSelecting())

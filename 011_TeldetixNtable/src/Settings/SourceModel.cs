@@ -106,9 +106,10 @@ namespace Teldetix.Ntable.Settings {
             OriginsImports[OriginFormat.Ntable] = Import_Ntable;
 
             // Set after OriginsImports is filled so the CurrentFormat notification already sees
-            // the new objects.
+            // the new objects; raised below as well, since an unchanged Origin raises nothing.
             Origin = _engine.CustomSettings.Source.SelectedType;
 
+            NotifyPropertyChanged("CurrentFormat");
             NotifyPropertyChanged("Import_EFS");
             NotifyPropertyChanged("Import_CONFIRM");
             NotifyPropertyChanged("Import_Keyingress");

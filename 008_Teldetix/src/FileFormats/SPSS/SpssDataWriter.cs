@@ -68,9 +68,9 @@ namespace Teldetix.FileFormats.SPSS
                             switch (question.DataType)
                             {
                                 case DataTypes.Numeric:
-                                    // A value of the wrong type becomes null through "as", for
-                                    // example an int 5 given for a Numeric question.
-                                    writer.Write(response as double?);
+                                    // Any numeric value is converted, for example an int 5 given
+                                    // for a Numeric question; null stays missing.
+                                    writer.Write(response == null ? (double?)null : Convert.ToDouble(response, System.Globalization.CultureInfo.InvariantCulture));
                                     break;
                                 case DataTypes.DateTime:
                                     writer.Write(response as DateTime?);

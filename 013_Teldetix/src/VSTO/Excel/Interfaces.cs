@@ -70,7 +70,7 @@ namespace Teldetix.VSTO.Excel
         object ColorIndex { get; set; }
         XlLineStyle LineStyle { get; set; }
         XlBorderWeight Weight { get; set; }
-        int TintAndShade { get; set; }
+        double TintAndShade { get; set; }
     }
 
     public interface IBorders : IExcelObject, IEnumerable<IBorder>

@@ -18,8 +18,8 @@ namespace Teldetix.VSTO.Excel.Native
         public XlPageBreakExtent Extent { get { return (XlPageBreakExtent)GetProperty("Extent", null, null); } }
 
         /// <summary>
-        /// The setter passes the IRange wrapper itself to Excel, not the unwrapped native range as
-        /// Add in HPageBreaks does.
+        /// The setter hands Excel the native range: SetProperty unwraps the IRange wrapper, as Add
+        /// in HPageBreaks does by hand.
         /// </summary>
         public IRange Location { get { return Wrap(GetProperty("Location", null, null) as ms.Range); } set { SetProperty("Location", value); } }
 

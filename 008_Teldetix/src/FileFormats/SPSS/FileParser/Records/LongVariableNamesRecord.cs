@@ -29,7 +29,8 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             foreach (string kvp in kvps)
             {
                 string[] parts = kvp.Split('=');
-                LongNameDictionary.Add(parts[0], parts[1]);
+                if (parts.Length >= 2)
+                    LongNameDictionary[parts[0]] = parts[1];
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             {
                 if (!String.IsNullOrEmpty(kvp))
                 {
-                    string[] parts = kvp.Split('=');
+                    string[] parts = kvp.Split(new[] { '=' }, 2);
                     if (parts.Length >= 2)
                     {
                         ParseItem(parts[0], parts[1]);

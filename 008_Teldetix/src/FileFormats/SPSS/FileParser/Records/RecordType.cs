@@ -15,5 +15,10 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
         DocumentRecord = 6,
         InfoRecord = 7,
         End = 999,
+        // Subtypes of an info record.
+        MultipleQuestionsRecord = 7,
+        VariableDisplayParameterRecord = 11,
+        LongVariableNamesRecord = 13,
+        VeryLongStringRecord = 14,
     }
 }

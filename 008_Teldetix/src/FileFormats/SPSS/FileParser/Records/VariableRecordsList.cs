@@ -164,7 +164,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             string namesStr = sb.ToString().TrimEnd('\t');
             if (!String.IsNullOrEmpty(namesStr))
             {
-                writer.Write((int)RecordType.InformationRecord);
+                writer.Write((int)RecordType.InfoRecord);
                 writer.Write((int)RecordType.LongVariableNamesRecord);
                 writer.Write(1);
                 writer.Write(namesStr, false);
@@ -180,7 +180,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             }
             if (sb.Length > 0)
             {
-                writer.Write((int)RecordType.InformationRecord);
+                writer.Write((int)RecordType.InfoRecord);
                 writer.Write((int)RecordType.VeryLongStringRecord);
                 writer.Write(1);
                 writer.Write(sb.ToString(), false);
