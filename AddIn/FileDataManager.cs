@@ -30,8 +30,7 @@ namespace Teldetix
 
         private FileDataManager()
         {
-            string programName = AddIn.ProgramName;
-            _folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "N'counter", programName);
+            _folderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "N'counter", AddIn.ProgramName);
             _filesWatcher = new FilesWatcher(_folderPath);
         }
 
@@ -60,8 +59,7 @@ namespace Teldetix
             fileStream.Seek(0, SeekOrigin.Begin);
             using (var stream = new StreamReader(fileStream, Encoding.UTF8, true, 1024, leaveOpen: true))
             {
-                var data = stream.DeserializeDataContract<T>();
-                return data;
+                return stream.DeserializeDataContract<T>();
             }
         }
 
@@ -92,7 +90,7 @@ namespace Teldetix
                 // Truncate at the end of the new content, or a shorter payload would leave stale
                 // bytes from the old file after it.
                 fileStream.SetLength(fileStream.Position);
-                ((FileStream) stream.BaseStream).Flush(true);
+                fileStream.Flush(true);
             }
         }
 

@@ -112,7 +112,7 @@ namespace Teldetix.Utils
 						}
 						if (value)
 						{
-							MessageBox.Show($"The program eteldetixed some problems restoring {AddIn.OfficeProgramName}'s screen updating. "
+							MessageBox.Show($"The program encountered some problems restoring {AddIn.OfficeProgramName}'s screen updating. "
 								+ "If the program continues to work normally, you may ignore this error.  "
 								+ $"If, however, {AddIn.OfficeProgramName} seems unresponsive, "
 								+ $"you will need to CLOSE AND RE-OPEN {AddIn.OfficeProgramName}. "

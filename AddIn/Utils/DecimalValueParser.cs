@@ -59,11 +59,11 @@ namespace Teldetix.Utils
 			if (dots.Count == 0 && commas.Count == 0)
 			{
 				var prevPosition = value.Length;
-				foreach (var position1 in spaces)
+				foreach (var spacePosition in spaces)
 				{
-					if (prevPosition - position1 != 4)
+					if (prevPosition - spacePosition != 4)
 						warning = true;
-					prevPosition = position1;
+					prevPosition = spacePosition;
 				}
 				return warning ? Result.Warning : Result.Success;
 			}

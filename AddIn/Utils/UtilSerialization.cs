@@ -45,8 +45,7 @@ namespace Teldetix.Utils
             // Matches the writer: characters that are invalid in XML are accepted on read.
             using (var stream = XmlReader.Create(reader, new XmlReaderSettings { CheckCharacters = false }))
             {
-                var obj = serializer.ReadObject(stream);
-                return (T) obj;
+                return (T) serializer.ReadObject(stream);
             }
         }
     }
