@@ -21,7 +21,7 @@ namespace Teldetix.Utils
 		private const string LettersAZ_CaseSensitive = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
 		private const int LettersAZ_CaseSensitive_Length = 52;
 
-		private const int LastColumnExcel2007 = 16384;
+		public const int LastColumnExcel2007 = 16384;
 		#endregion
 
 		#region Methods

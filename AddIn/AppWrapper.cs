@@ -11,9 +11,9 @@ namespace Teldetix
       _application = application;
       // Event handlers are wrapped in ExecSafe so an exception thrown by a subscriber is handled
       // there and never reaches Excel's event source.
-      _application.WindowActivate += (Wb, W) =>
+      _application.WindowActivate += (workbook, window) =>
                                        AddIn.ExecSafe(() =>
-                                                       WindowActivate?.Invoke(W));
+                                                       WindowActivate?.Invoke(window));
       // The process file version is tried first; if reading it throws, the version string from the
       // application object is used instead.
       try

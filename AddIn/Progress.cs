@@ -33,10 +33,10 @@ namespace Teldetix
     }
     private event System.Action ValueChanged;
     private double _selfValue;
-    private double _childsValue;
+    private double _childrenValue;
     public double Value
     {
-      get => _selfValue + _childsValue;
+      get => _selfValue + _childrenValue;
       set
       {
         // Every update checks for cancellation, so long loops that report progress stop by
@@ -46,11 +46,11 @@ namespace Teldetix
                    UserEndException();
         // The self part is stored as the difference so that the total Value equals what was
         // assigned, including the child contributions.
-        _selfValue = value - _childsValue;
+        _selfValue = value - _childrenValue;
         ValueChanged?.Invoke();
         if (!_hasParent)
         {
-          ProgressManager.Progress = _selfValue + _childsValue;
+          ProgressManager.Progress = _selfValue + _childrenValue;
         }
       }
     }
@@ -59,8 +59,8 @@ namespace Teldetix
     {
       // This recomputes the whole child sum and then sets Value again, which passes the change up
       // to this node's own parent.
-      _childsValue = _childProgresses.Select(cp => cp.Key.Value * cp.Value).Sum();
-      Value = _selfValue + _childsValue;
+      _childrenValue = _childProgresses.Select(cp => cp.Key.Value * cp.Value).Sum();
+      Value = _selfValue + _childrenValue;
     }
 
     public Progress GetChildProgress(double part)

@@ -82,8 +82,8 @@ namespace Teldetix
                 var minutes = (int) Math.Floor(elapsedTimespan.TotalMinutes);
                 var seconds = elapsedTimespan.Seconds;
                 // Seconds is an int, so this pads 0 to 9 with a leading zero.
-                var minutesPadding = seconds < 9.5 ? "0" : "";
-                return minutes + ":" + minutesPadding + seconds.ToString("0");
+                var secondsPadding = seconds < 9.5 ? "0" : "";
+                return minutes + ":" + secondsPadding + seconds.ToString("0");
             }
             return "";
         }
@@ -99,10 +99,10 @@ namespace Teldetix
             GetOrCreateWindow().SetText(text);
         }
 
-        public static bool IsInterminate
+        public static bool IsIndeterminate
         {
-            get { return GetOrCreateWindow().IsInterminate; }
-            set { GetOrCreateWindow().IsInterminate = value; }
+            get { return GetOrCreateWindow().IsIndeterminate; }
+            set { GetOrCreateWindow().IsIndeterminate = value; }
         }
 
         /// <summary>

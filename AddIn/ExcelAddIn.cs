@@ -41,7 +41,7 @@ namespace Teldetix
     {
       // The same pipeline is used by every Execute* method: clear the cancel flag, check state,
       // run, then tidy up. Only the three End exception types are handled inside.
-      Action exec_processException = delegate
+      Action executeHandlingEndExceptions = delegate
       {
         try
         {
@@ -75,11 +75,11 @@ namespace Teldetix
       // Otherwise every exception goes to ProcessException.
       if (Debugger.IsAttached)
       {
-        exec_processException();
+        executeHandlingEndExceptions();
       }
       else try
         {
-          exec_processException();
+          executeHandlingEndExceptions();
         }
         catch (Exception ex)
         {
@@ -90,7 +90,7 @@ namespace Teldetix
     [DebuggerNonUserCode()]
     protected override void ExecuteSafe_Impl(Action action)
     {
-      Action exec_processException = delegate
+      Action executeHandlingEndExceptions = delegate
       {
         try
         {
@@ -126,11 +126,11 @@ namespace Teldetix
       };
       if (Debugger.IsAttached)
       {
-        exec_processException();
+        executeHandlingEndExceptions();
       }
       else try
       {
-        exec_processException();
+        executeHandlingEndExceptions();
       }
       catch (Exception ex)
       {
@@ -141,7 +141,7 @@ namespace Teldetix
     [DebuggerNonUserCode()]
     protected override T ExecuteSafe_Impl<T>(Func<T> func)
     {
-      Func<T> exec_processException = delegate
+      Func<T> executeHandlingEndExceptions = delegate
       {
         try
         {
@@ -183,11 +183,11 @@ namespace Teldetix
       };
       if (Debugger.IsAttached)
       {
-        return exec_processException();
+        return executeHandlingEndExceptions();
       }
       else try
       {
-        return exec_processException();
+        return executeHandlingEndExceptions();
       }
       catch (Exception ex)
       {
@@ -206,7 +206,7 @@ namespace Teldetix
       if (ex is EndException)
       {
         // End exception is to normally terminate the Excel's call stack, but we don't report that error.
-        if (!ComplexTestMode) // Error log manager doesn't work, when we are in comlex test mode
+        if (!ComplexTestMode) // Error log manager doesn't work, when we are in complex test mode
           result = ErrorLogManager.ShowErrorsIfAny();
       }
       else if (ex is UserEndException)
@@ -215,7 +215,7 @@ namespace Teldetix
       }
       else if (ex is UnexpectedEndException)
       {
-        if (!ComplexTestMode) // Error log manager doesn't work, when we are in comlex test mode
+        if (!ComplexTestMode) // Error log manager doesn't work, when we are in complex test mode
           result = ErrorLogManager.ShowErrorsIfAny();
       }
       else
@@ -225,7 +225,7 @@ namespace Teldetix
         ExceptionForm exceptionForm = new ExceptionForm { Exception = ex };
         NotifyIconManager.NotifyTaskbar("An unexpected error has occurred",
                                         "Please see the error window.", ToolTipIcon.Error, 8000);
-        if (!ComplexTestMode) // Error log manager doesn't work, when we are in comlex test mode
+        if (!ComplexTestMode) // Error log manager doesn't work, when we are in complex test mode
         {
           exceptionForm.Show(TaskPaneDockPosition.msoCTPDockPositionRight);
           ErrorLogManager.ShowErrorsIfAny();
@@ -240,7 +240,7 @@ namespace Teldetix
       Util.ScreenUpdating = true;
       ProgressManager.HideProgress();
       bool result = false;
-      if (!ComplexTestMode) // Error log manager doesn't work, when we are in comlex test mode
+      if (!ComplexTestMode) // Error log manager doesn't work, when we are in complex test mode
         result = ErrorLogManager.ShowErrorsIfAny();
       ProgressManager.ForceClose();
       return result;
@@ -258,13 +258,13 @@ namespace Teldetix
             return false;
         }
         catch { }
-        var ce = ExcelApp.CommandBars;
+        var commandBars = ExcelApp.CommandBars;
         try
         {
           // While a cell is being edited, Excel disables the built-in File New command. That
           // serves as a cheap first check.
-          var editing = !ce.GetEnabledMso("FileNewDefault");
-          Marshal.ReleaseComObject(ce);
+          var editing = !commandBars.GetEnabledMso("FileNewDefault");
+          Marshal.ReleaseComObject(commandBars);
           if (!editing)
             return false;
           if (!ExcelApp.Interactive)

@@ -79,9 +79,9 @@ namespace Teldetix.Utils
             int maxCol = 1;
             foreach (var sheet in worksheets)
             {
-                var uurcell = sheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell);
-                maxRow = Math.Max(maxRow, uurcell.Row);
-                maxCol = Math.Max(maxCol, uurcell.Column);
+                var lastCell = sheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell);
+                maxRow = Math.Max(maxRow, lastCell.Row);
+                maxCol = Math.Max(maxCol, lastCell.Column);
             }
             return new RowCol(maxRow, maxCol);
         }
@@ -94,10 +94,9 @@ namespace Teldetix.Utils
         {
             foreach (var workbook in workbooks)
             {
-                var currentWorkbook = workbook;
-                if (currentWorkbook.Name == name)
+                if (workbook.Name == name)
                 {
-                    currentWorkbook.Close();
+                    workbook.Close();
                     break;
                 }
             }

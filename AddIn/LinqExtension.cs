@@ -130,27 +130,27 @@ namespace Teldetix
       this IWorksheet worksheet,
       params int[] rowsToLookIn)
     {
-      List<int> intList = new List<int>();
+      List<int> lastColumns = new List<int>();
       foreach (int rowToLookIn in rowsToLookIn)
       {
         Object[,] values = worksheet.Rows[rowToLookIn, null].Value;
-        int num = 0;
+        int lastColumn = 0;
         // The scan runs from the last sheet column, 16384, down to 1. The first non-null,
         // non-empty cell gives the answer, and 0 means the row is empty.
-        for (int index = 16384;
+        for (int index = Util.LastColumnExcel2007;
               index >= 1;
               index--)
         {
           if (values[1, index] != null && (!(values[1, index] as string == string.Empty)))
           {
-            num = index;
+            lastColumn = index;
             break;
           }
         }
-        intList.Add(num);
+        lastColumns.Add(lastColumn);
       }
       // This returns the largest result over the rows. With no rows passed in, Max throws.
-      return intList.Max();
+      return lastColumns.Max();
     }
 
   }

@@ -247,7 +247,7 @@ namespace Teldetix
 	        Close();
 	    }
 
-	    public bool IsInterminate
+	    public bool IsIndeterminate
         {
             get
             {
