@@ -112,15 +112,15 @@ namespace Teldetix
             GetOrCreateWindow().SetText(text);
         }
 
-        public static bool IsInterminate
+        public static bool IsIndeterminate
         {
             get
             {
-                return GetOrCreateWindow().IsInterminate;
+                return GetOrCreateWindow().IsIndeterminate;
             }
             set
             {
-                GetOrCreateWindow().IsInterminate = value;
+                GetOrCreateWindow().IsIndeterminate = value;
             }
         }
 

@@ -218,7 +218,7 @@ namespace Teldetix
             Close();
         }
 
-        public bool IsInterminate
+        public bool IsIndeterminate
         {
             get
             {

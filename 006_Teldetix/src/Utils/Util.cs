@@ -115,7 +115,7 @@ namespace Teldetix.Utils
                             if (value)
                             {
                                 // Report failure to restore
-                                string msg = "The program eteldetixed some problems " +
+                                string msg = "The program encountered some problems " +
                                     "restoring " + AddIn.OfficeProgramName + "'s screen updating.  " +
                                     "If the program continues to work normally, you may ignore this error.  " +
                                     "If, however, " + AddIn.OfficeProgramName + " seems unresponsive, you" +

@@ -52,16 +52,16 @@ namespace Teldetix.Controls
         if (VisualTreeHelper.GetChildrenCount(item) > 0) setItemProperties();
         else
         {
-          EventHandler method = null;
-          method = (sender1, e1) =>
+          EventHandler layoutUpdatedHandler = null;
+          layoutUpdatedHandler = (layoutSender, layoutArgs) =>
           {
             if (VisualTreeHelper.GetChildrenCount(item) > 0)
             {
-              item.LayoutUpdated -= method;
+              item.LayoutUpdated -= layoutUpdatedHandler;
               setItemProperties();
             }
           };
-          item.LayoutUpdated += method;
+          item.LayoutUpdated += layoutUpdatedHandler;
         }
       });
     }

@@ -37,7 +37,7 @@ namespace Teldetix.Errors
                                 new System.Diagnostics.StackTrace(3);
         // Data.Add throws if the key is already present, so each exception object can be assigned
         // only once.
-        _exception.Data.Add("TeldetixFullStackTrace", fullStackTrace);
+        _exception.Data.Add(Contracts.SerializableExceptionWrapper.StackTraceKey, fullStackTrace);
         TextBoxException.Text = fullStackTrace;
       }
     }

@@ -30,22 +30,22 @@ namespace Teldetix
             return request;
         }
 
-        public static T1 PostAsXml<T1, T2>(string url, T2 data)
+        public static TResponse PostAsXml<TResponse, TRequest>(string url, TRequest data)
         {
             const int Timeout_In_Seconds = 20;
             MemoryStream stream = new MemoryStream();
-            DataContractSerializer requestSerializer = new DataContractSerializer(typeof(T2));
-            // The body is DataContract XML for T2, and the response must deserialize as T1. A
-            // timeout or HTTP error surfaces as the WebClient exception.
+            DataContractSerializer requestSerializer = new DataContractSerializer(typeof(TRequest));
+            // The body is DataContract XML for TRequest, and the response must deserialize as
+            // TResponse. A timeout or HTTP error surfaces as the WebClient exception.
             requestSerializer.WriteObject(stream, data);
 
-            WebClientExtended me = new WebClientExtended(){Headers = { { "Content-Type", "application/xml" } }, Timeout = Timeout_In_Seconds};
-            byte[] responseBytes = me.UploadData(url, stream.ToArray());
+            WebClientExtended client = new WebClientExtended(){Headers = { { "Content-Type", "application/xml" } }, Timeout = Timeout_In_Seconds};
+            byte[] responseBytes = client.UploadData(url, stream.ToArray());
 
             using (var mem = new MemoryStream(responseBytes))
             {
-                DataContractSerializer responseSerializer = new DataContractSerializer(typeof(T1));
-                return (T1)responseSerializer.ReadObject(mem);
+                DataContractSerializer responseSerializer = new DataContractSerializer(typeof(TResponse));
+                return (TResponse)responseSerializer.ReadObject(mem);
             }
         }
     }
