@@ -16,7 +16,7 @@ namespace Teldetix
 		/// Regular expression Pattern for matching unsupported file and
 		/// directory names. They are prohibited by Windows OS.
 		/// </summary>
-		private const string Regexp = "^(" +
+		private const string UnsupportedNamePattern = "^(" +
 									  "PRN" + "|" +
 									  "AUX" + "|" +
 									  "NUL" + "|" +
@@ -30,7 +30,7 @@ namespace Teldetix
 		///
 		/// For performance reasons, we reuse their instance several times.
 		/// </summary>
-		private static readonly Regex UnsupportedRegex = new Regex(Regexp,
+		private static readonly Regex UnsupportedRegex = new Regex(UnsupportedNamePattern,
 			RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
 		#endregion
