@@ -141,7 +141,7 @@ namespace Tests
 
             var text = new DataFormat { DecimalPlaces = 7 };
             Assert.True(text.ApplyFormat("@"));
-            Assert.Equal(DataFormat.DefaultTextLenth, text.MaxTextLenth);
+            Assert.Equal(DataFormat.DefaultTextLength, text.MaxTextLength);
             Assert.Equal("@", text.ToString());
 
             Assert.False(new DataFormat().ApplyFormat(null));

@@ -198,7 +198,7 @@ namespace Teldetix.FileFormats.OpenXLSX
 									q.DataType = Teldetix.Survey.DataTypes.Text;
 									// Text columns start at 40 characters; later values only ever
 									// widen this.
-									q.DataFormat.MaxTextLenth = 40;
+									q.DataFormat.MaxTextLength = 40;
 									isDefined[columnIndex] = true;
 									break;
 							}
@@ -239,7 +239,7 @@ namespace Teldetix.FileFormats.OpenXLSX
 						else
 						{
 							q.DataType = Teldetix.Survey.DataTypes.Text;
-							q.DataFormat.MaxTextLenth = 40;
+							q.DataFormat.MaxTextLength = 40;
 						}
 						isDefined[columnIndex] = true;
 					}
@@ -248,9 +248,9 @@ namespace Teldetix.FileFormats.OpenXLSX
 					if (q.DataType == Teldetix.Survey.DataTypes.Text)
 					{
 						int l = value.Length;
-						if (l > q.DataFormat.MaxTextLenth)
+						if (l > q.DataFormat.MaxTextLength)
 						{
-							q.DataFormat.MaxTextLenth = l;
+							q.DataFormat.MaxTextLength = l;
 						}
 					}
 				}

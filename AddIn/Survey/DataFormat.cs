@@ -53,12 +53,12 @@ namespace Teldetix.Survey
     public struct DataFormat
     {
         /// <summary>
-        /// The fallback text width when no length has been set, for example when MaxTextLenth is 0.
+        /// The fallback text width when no length has been set, for example when MaxTextLength is 0.
         /// </summary>
-        public const Int32 DefaultTextLenth = 40;  // if actual max size not determined, 
+        public const Int32 DefaultTextLength = 40;  // if actual max size not determined, 
 
         /// <summary>
-        /// Type of teh data
+        /// Type of the data
         /// </summary>
         public DataTypes DataType;
 
@@ -96,7 +96,7 @@ namespace Teldetix.Survey
         /// Maximum text length for the Text (it actually lives in DecimalPlaces)
         /// May be some columns has smaller size
         /// </summary>
-        public Int32 MaxTextLenth 
+        public Int32 MaxTextLength 
         { 
             get
             {
@@ -130,7 +130,7 @@ namespace Teldetix.Survey
                     this.DataType = DataTypes.Text;
                     // Choosing text always resets the length to 40, even if a larger length was
                     // set before.
-                    this.MaxTextLenth = DefaultTextLenth;
+                    this.MaxTextLength = DefaultTextLength;
                     break;
 
                 case @"dd.mmm.yy":

@@ -76,11 +76,11 @@ namespace Teldetix.FileFormats.SPSS
                                     writer.Write(response as DateTime?);
                                     break;
                                 case DataTypes.Text:
-                                    int length = question.DataFormat.MaxTextLenth;
+                                    int length = question.DataFormat.MaxTextLength;
                                     // Zero or negative lengths fall back to 40.
                                     if (length <= 0)
                                     {
-                                        length = DataFormat.DefaultTextLenth;
+                                        length = DataFormat.DefaultTextLength;
                                     }
                                     writer.Write(response as String, length);
                                     break;

@@ -50,7 +50,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             }
 
             int length = LongStringDictionary[variable.ShortName];
-            variable.DataFormat.MaxTextLenth = length;
+            variable.DataFormat.MaxTextLength = length;
             variable.TextWidth = length;
             int chunkCount = length / EffectiveChunkSize;
             if (length % EffectiveChunkSize == 0)

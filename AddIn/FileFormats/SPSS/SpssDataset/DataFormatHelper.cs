@@ -156,7 +156,7 @@ namespace Teldetix.FileFormats.SPSS.SpssDataset
                 case DataTypes.Text:
                     formatType = FormatType.A;
                     decimalPlaces = 0;
-                    // Text is always declared 255 wide here, whatever MaxTextLenth holds.
+                    // Text is always declared 255 wide here, whatever MaxTextLength holds.
                     size = 255;
                     break;
 
@@ -298,7 +298,7 @@ namespace Teldetix.FileFormats.SPSS.SpssDataset
                 default:
                     dataFormat.DataType             = DataTypes.Numeric;
                     // Numeric keeps the file's decimal count; for text the decimals byte is
-                    // ignored and MaxTextLenth remains 0.
+                    // ignored and MaxTextLength remains 0.
                     dataFormat.DecimalPlaces        = decimalPlaces;
                     break;
             }

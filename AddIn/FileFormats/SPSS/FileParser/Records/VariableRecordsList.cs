@@ -106,7 +106,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             }
             else
             {
-                int length = q.DataFormat.MaxTextLenth * 2;
+                int length = q.DataFormat.MaxTextLength * 2;
                 if (length <= 0)
                 {
                     length = 80;
