@@ -205,33 +205,33 @@ namespace Teldetix.Ntable.MainWizard
         label = new SmartTextField();
       // The label is cleared first, so a name that matches nothing leaves it empty.
       label.SetValue = null;
-      // Top and Low get a label only when the range yields two integers. The span is num2 - num1 +
-      // 1. For example, 1 and 5 give "Low-5", and 3 and 3 give the single-value text.
+      // Top and Low get a label only when the range yields two integers. The span is last - first
+      // + 1. For example, 1 and 5 give "Low-5", and 3 and 3 give the single-value text.
       if (name == Top || name == Low)
       {
-        var math = _twoValRegex.Match(range);
-        int num1, num2;
-        if (math.Success && int.TryParse(math.Groups[1].Value, out num1) && int.TryParse(math.Groups[2].Value, out num2))
+        var match = _twoValRegex.Match(range);
+        int first, last;
+        if (match.Success && int.TryParse(match.Groups[1].Value, out first) && int.TryParse(match.Groups[2].Value, out last))
         {
           if (name == Low)
           {
-            switch (num2 - num1)
+            switch (last - first)
             {
               case 0: label.SetValue = langResource.LowValue; break;
               case 1: label.SetValue = langResource.LowTwo; break;
               case 2: label.SetValue = langResource.LowThree; break;
-              default: label.SetValue = "Low-" + (num2 - num1 + 1); break;
+              default: label.SetValue = "Low-" + (last - first + 1); break;
             }
             label.WarningIfAutoFill = true;
           }
           else if (name == Top)
           {
-            switch (num2 - num1)
+            switch (last - first)
             {
               case 0: label.SetValue = langResource.TopValue; break;
               case 1: label.SetValue = langResource.TopTwo; break;
               case 2: label.SetValue = langResource.TopThree; break;
-              default: label.SetValue = "Top-" + (num2 - num1 + 1); break;
+              default: label.SetValue = "Top-" + (last - first + 1); break;
             }
             label.WarningIfAutoFill = true;
           }

@@ -96,12 +96,9 @@ namespace Teldetix.Ntable.MainWizard
                 });
             }
         }
-        /// <summary>
-        /// The parameter is named bold but carries the italic flag.
-        /// </summary>
-        private void OnCodeItalicChanged(bool bold)
+        private void OnCodeItalicChanged(bool italic)
         {
-            _codeItalic = bold ? FontStyles.Italic : FontStyles.Normal;
+            _codeItalic = italic ? FontStyles.Italic : FontStyles.Normal;
             NotifyPropertyChanged("CodeItalic");
         }
 
@@ -120,9 +117,9 @@ namespace Teldetix.Ntable.MainWizard
                 });
             }
         }
-        private void OnLabelItalicChanged(bool bold)
+        private void OnLabelItalicChanged(bool italic)
         {
-            _labelItalic = bold ? FontStyles.Italic : FontStyles.Normal;
+            _labelItalic = italic ? FontStyles.Italic : FontStyles.Normal;
             NotifyPropertyChanged("LabelItalic");
         }
 
