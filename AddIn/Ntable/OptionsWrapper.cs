@@ -116,11 +116,11 @@ namespace Teldetix.Ntable
             {
                 const string FormatStr = "Format";
 
-                var element = XElement.Element(FormatStr)?.Value;
+                var value = XElement.Element(FormatStr)?.Value;
                 // Returns null both when Format is missing and when its text is not an integer.
-                if (element == null) return null;
+                if (value == null) return null;
                 int id;
-                return int.TryParse(element, out id) ? id : (int?)null;
+                return int.TryParse(value, out id) ? id : (int?)null;
             }
         }
         public TableClass Table { get; }
