@@ -34,19 +34,19 @@ namespace Teldetix.Ntable.NewProject
             if (exportInfo?.ProjectInfoItems == null)
               return;
 
-              ProjectInfoItem[] ih = exportInfo.ProjectInfoItems;
-              ProjectInfoItem pi = ih.FirstOrDefault(x => x.Field.EqualsIC("ProjectName"));
-              if (pi != null)
-                  ProjectName = pi.Value;
-              pi = ih.FirstOrDefault(x => x.Field.EqualsIC("Client"));
-              if (pi != null)
-                  ClientFullName = pi.Value;
-              pi = ih.FirstOrDefault(x => x.Field.EqualsIC("ProducedBy"));
-              if (pi != null)
-                  ProducedBy = pi.Value;
-              pi = ih.FirstOrDefault(x => x.Field.EqualsIC("Contact"));
-              if (pi != null)
-                  Contact = pi.Value;
+              ProjectInfoItem[] infoItems = exportInfo.ProjectInfoItems;
+              ProjectInfoItem infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("ProjectName"));
+              if (infoItem != null)
+                  ProjectName = infoItem.Value;
+              infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("Client"));
+              if (infoItem != null)
+                  ClientFullName = infoItem.Value;
+              infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("ProducedBy"));
+              if (infoItem != null)
+                  ProducedBy = infoItem.Value;
+              infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("Contact"));
+              if (infoItem != null)
+                  Contact = infoItem.Value;
         }
 
         /// <summary>
@@ -80,40 +80,40 @@ namespace Teldetix.Ntable.NewProject
 
             bool newList = exportInfo.ProjectInfoItems == null;
 
-            var ih = newList
+            var infoItems = newList
               ? new System.Collections.Generic.List<ProjectInfoItem>()
               : new System.Collections.Generic.List<ProjectInfoItem>(exportInfo.ProjectInfoItems);
 
-            ProjectInfoItem pi = ih.FirstOrDefault(x => x.Field.EqualsIC("ProjectName"));
-            if (pi != null)
-                pi.Value = ProjectName;
+            ProjectInfoItem infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("ProjectName"));
+            if (infoItem != null)
+                infoItem.Value = ProjectName;
             else
-                ih.Add(new ProjectInfoItem{Field = "ProjectName", Value = ProjectName});
+                infoItems.Add(new ProjectInfoItem{Field = "ProjectName", Value = ProjectName});
 
-            pi = ih.FirstOrDefault(x => x.Field.EqualsIC("Client"));
-            if (pi != null)
-                pi.Value = ClientFullName;
+            infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("Client"));
+            if (infoItem != null)
+                infoItem.Value = ClientFullName;
             else
-                ih.Add(new ProjectInfoItem{Field = "Client", Value = ClientFullName});
+                infoItems.Add(new ProjectInfoItem{Field = "Client", Value = ClientFullName});
 
-            pi = ih.FirstOrDefault(x => x.Field.EqualsIC("ProducedBy"));
-            if (pi != null)
-                pi.Value = ProducedBy;
+            infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("ProducedBy"));
+            if (infoItem != null)
+                infoItem.Value = ProducedBy;
             else
-                ih.Add(new ProjectInfoItem{Field = "ProducedBy", Value = ProducedBy});
+                infoItems.Add(new ProjectInfoItem{Field = "ProducedBy", Value = ProducedBy});
 
-            pi = ih.FirstOrDefault(x => x.Field.EqualsIC("Contact"));
-            if (pi != null)
-                pi.Value = Contact;
+            infoItem = infoItems.FirstOrDefault(x => x.Field.EqualsIC("Contact"));
+            if (infoItem != null)
+                infoItem.Value = Contact;
             else
-                ih.Add(new ProjectInfoItem{Field = "Contact", Value = Contact});
+                infoItems.Add(new ProjectInfoItem{Field = "Contact", Value = Contact});
 
             // A freshly created list also gets an empty DateOfDelivery entry, so the field exists
             // to be filled in later.
             if (newList) // nove - doplnit DateOfDelivery
-              ih.Add(new ProjectInfoItem{Field = "DateOfDelivery"});
+              infoItems.Add(new ProjectInfoItem{Field = "DateOfDelivery"});
 
-            exportInfo.ProjectInfoItems = ih.ToArray();
+            exportInfo.ProjectInfoItems = infoItems.ToArray();
 
             var exportInfoText = UtilSerialization.SerializeDataContract(exportInfo);
 
