@@ -8,45 +8,45 @@ using DocumentFormat.OpenXml;
 namespace Teldetix.FileFormats.OpenXLSX
 {
     /// <summary>
-    /// Reads shared strings in a sliding window of CashSize items, so large tables need not be
+    /// Reads shared strings in a sliding window of CacheSize items, so large tables need not be
     /// fully loaded into memory.
     /// </summary>
     public class SharedStrings
     {
-        private List<string> _cash;
+        private List<string> _cache;
         private SharedStringTablePart _stringsPart;
-        private int _firstCashedIndex;
-        private int _lastCashedIndex = -1;
-        private int _cashSize = 5000;
+        private int _firstCachedIndex;
+        private int _lastCachedIndex = -1;
+        private int _cacheSize = 5000;
 
         public SharedStrings(SharedStringTablePart part)
         {
             _stringsPart = part;
-            _cash = new List<string>();
+            _cache = new List<string>();
         }
 
         public string GetString(int index)
         {
-            if (index < _firstCashedIndex || index > _lastCashedIndex)
-                LoadCash(index);
+            if (index < _firstCachedIndex || index > _lastCachedIndex)
+                LoadCache(index);
             // The requested index is cached after loading, so offset from the window start gives
             // its position.
-            return _cash[index - _firstCashedIndex];
+            return _cache[index - _firstCachedIndex];
         }
 
-        public int CashSize
+        public int CacheSize
         {
             get
             {
-                return _cashSize;
+                return _cacheSize;
             }
             set
             {
-                if (value != _cashSize)
+                if (value != _cacheSize)
                 {
-                    _cashSize = value;
+                    _cacheSize = value;
                     // Changing the size reloads the window from its current start.
-                    LoadCash(_firstCashedIndex);
+                    LoadCache(_firstCachedIndex);
                 }
             }
         }
@@ -55,11 +55,11 @@ namespace Teldetix.FileFormats.OpenXLSX
         /// Rescans the part from the start on every load, so random access far from the window
         /// costs a full read.
         /// </summary>
-        void LoadCash(int startIndex)
+        void LoadCache(int startIndex)
         {
-            _cash.Clear();
-            _firstCashedIndex = startIndex;
-            _lastCashedIndex = startIndex + _cashSize - 1;
+            _cache.Clear();
+            _firstCachedIndex = startIndex;
+            _lastCachedIndex = startIndex + _cacheSize - 1;
             int index = -1;
             using (OpenXmlReader reader = OpenXmlReader.Create(_stringsPart))
             {
@@ -68,21 +68,21 @@ namespace Teldetix.FileFormats.OpenXLSX
                     if (reader.IsEndElement) continue;
                     if (reader.ElementType == typeof(SharedStringItem))
                     {
-                        if (++index > _lastCashedIndex) return;
+                        if (++index > _lastCachedIndex) return;
                         // Each item starts as an empty string and its Text pieces are
                         // concatenated, which joins rich-text runs into one string.
-                        if (index >= _firstCashedIndex) _cash.Add(string.Empty);
+                        if (index >= _firstCachedIndex) _cache.Add(string.Empty);
                         continue;
                     }
-                    if (index >= _firstCashedIndex && reader.ElementType == typeof(Text))
+                    if (index >= _firstCachedIndex && reader.ElementType == typeof(Text))
                     {
                         string currentText = reader.GetText();
-                        _cash[_cash.Count - 1] += currentText;
+                        _cache[_cache.Count - 1] += currentText;
                     }
                 }
                 // If the table ended early, the window end shrinks to the last real item; asking
                 // past it reloads, then fails on the empty list.
-                _lastCashedIndex = index;
+                _lastCachedIndex = index;
             }            
         }
     }

@@ -16,7 +16,7 @@ namespace Teldetix.FileFormats.OpenXLSX
         /// Entries are placed by position, so their order defines the built-in format ids;
         /// inserting or removing an entry shifts every id after it.
         /// </summary>
-        public static readonly string[] StandartFormats =
+        public static readonly string[] StandardFormats =
             new string[] { "General", "0", "0,00", "# ##0", "# ##0,00",
                 "# ##0₴;-# ##0₴", "# ##0₴;[Red]-# ##0₴",
                 "# ##0,00₴;-# ##0,00₴", "# ##0,00₴;[Red]-# ##0,00₴", "0%", "0,00%", "0,00E+00",
@@ -47,7 +47,7 @@ namespace Teldetix.FileFormats.OpenXLSX
             uint i = 0;
             // Built-in ids come first so that formats the workbook defines itself can override
             // them by id.
-            foreach (string format in StandartFormats) formats[i++] = format;
+            foreach (string format in StandardFormats) formats[i++] = format;
             // Определенные пользователем форматы
             if (stylesheet != null)
             {
@@ -55,9 +55,9 @@ namespace Teldetix.FileFormats.OpenXLSX
                 {
                     foreach (var element in stylesheet.NumberingFormats)
                     {
-                        NumberingFormat numfmt = (NumberingFormat)element;
+                        NumberingFormat numberingFormat = (NumberingFormat)element;
                         // A custom format with the same id as a built-in one replaces it.
-                        formats[(uint)numfmt.NumberFormatId] = numfmt.FormatCode;
+                        formats[(uint)numberingFormat.NumberFormatId] = numberingFormat.FormatCode;
                     }
                 }
 

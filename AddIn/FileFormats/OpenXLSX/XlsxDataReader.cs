@@ -198,7 +198,7 @@ namespace Teldetix.FileFormats.OpenXLSX
 									q.DataType = Teldetix.Survey.DataTypes.Text;
 									// Text columns start at 40 characters; later values only ever
 									// widen this.
-									q.DataFormat.MaxTextLength = 40;
+									q.DataFormat.MaxTextLength = DataFormat.DefaultTextLength;
 									isDefined[columnIndex] = true;
 									break;
 							}
@@ -228,8 +228,8 @@ namespace Teldetix.FileFormats.OpenXLSX
 							q.DataType = Teldetix.Survey.DataTypes.Numeric;
 							// The decimal count is taken from the text, so "3.25" gives 2 places,
 							// and a value without a separator gives 0.
-							int p = value.IndexOf(_doubleParser.DecimalSeparator);
-							q.DataFormat.DecimalPlaces = (p < 0) ? 0 : (value.Length - p - 1);
+							int separatorIndex = value.IndexOf(_doubleParser.DecimalSeparator);
+							q.DataFormat.DecimalPlaces = (separatorIndex < 0) ? 0 : (value.Length - separatorIndex - 1);
 						}
 						else if (DateTime.TryParse(value, out dtVal))
 						{
@@ -239,7 +239,7 @@ namespace Teldetix.FileFormats.OpenXLSX
 						else
 						{
 							q.DataType = Teldetix.Survey.DataTypes.Text;
-							q.DataFormat.MaxTextLength = 40;
+							q.DataFormat.MaxTextLength = DataFormat.DefaultTextLength;
 						}
 						isDefined[columnIndex] = true;
 					}
@@ -247,10 +247,10 @@ namespace Teldetix.FileFormats.OpenXLSX
 					// the text length.
 					if (q.DataType == Teldetix.Survey.DataTypes.Text)
 					{
-						int l = value.Length;
-						if (l > q.DataFormat.MaxTextLength)
+						int length = value.Length;
+						if (length > q.DataFormat.MaxTextLength)
 						{
-							q.DataFormat.MaxTextLength = l;
+							q.DataFormat.MaxTextLength = length;
 						}
 					}
 				}

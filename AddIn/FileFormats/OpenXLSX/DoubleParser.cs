@@ -80,8 +80,8 @@ namespace Teldetix.FileFormats.OpenXLSX
                 return false;
             }
 
-            int p = text.LastIndexOfAny(new char[] { ',', '.' });
-            char? lastDelimiter = p >= 0 ? (char?)text[p] : null;
+            int lastDelimiterIndex = text.LastIndexOfAny(new char[] { ',', '.' });
+            char? lastDelimiter = lastDelimiterIndex >= 0 ? (char?)text[lastDelimiterIndex] : null;
 
             // A fast path is tried when the text has no '.' or ',' or its last one already matches
             // the decimal separator.
@@ -95,16 +95,16 @@ namespace Teldetix.FileFormats.OpenXLSX
 
             // Looks four characters before the last delimiter, or before the end, for a group
             // separator: in "1 234,5" that is the space before "234".
-            int p1 = (lastDelimiter.HasValue ? p : text.Length) - 4;
-			if (p1 >= 0)
+            int groupSeparatorIndex = (lastDelimiter.HasValue ? lastDelimiterIndex : text.Length) - 4;
+			if (groupSeparatorIndex >= 0)
             {
-                char t = text[p1];
-                if (!char.IsLetterOrDigit(t))
+                char groupSeparator = text[groupSeparatorIndex];
+                if (!char.IsLetterOrDigit(groupSeparator))
                 {
-                    this.ThousandsSeparator = t;
+                    this.ThousandsSeparator = groupSeparator;
                     // When the group separator found is also the last delimiter, there is no
                     // decimal part left to detect.
-                    if (lastDelimiter == t) lastDelimiter = null;
+                    if (lastDelimiter == groupSeparator) lastDelimiter = null;
                 }
             }
 
@@ -115,7 +115,7 @@ namespace Teldetix.FileFormats.OpenXLSX
                     // Exactly three digits after a delimiter that is already the group separator
                     // keep it as grouping, so "1,234" stays 1234; otherwise it becomes the decimal
                     // separator.
-                    if (text.Length - p == 4) this.ThousandsSeparator = lastDelimiter.Value;
+                    if (text.Length - lastDelimiterIndex == 4) this.ThousandsSeparator = lastDelimiter.Value;
                     else this.DecimalSeparator = lastDelimiter.Value;
                 }
                 else this.DecimalSeparator = lastDelimiter.Value;
