@@ -167,19 +167,18 @@ namespace Teldetix.VSTO
         {
             // Truncates the double, so any fraction or bits above 24 are dropped before the byte
             // masks. Values beyond the int range do not throw here because the cast is unchecked.
-            int Color = (int)value.Value;
+            int packed = (int)value.Value;
             // Zero returns the named Black color rather than FromArgb. Both are opaque black with
             // equal channels, but Drawing.Color equality also compares names, so the result equals
             // Drawing.Color.Black.
-            if (Color == 0)
+            if (packed == 0)
                 return Drawing.Color.Black;
-            // Despite its name, this takes the high byte, which holds blue in the packed value,
-            // and passes it to FromArgb's blue slot. Green stays in the middle byte and the low
-            // byte (red) goes to the red slot, so 197121 maps back to (R=1, G=2, B=3).
-            int Red = (Color & 0xff0000) >> 16;
-            int Green = (Color & 0xff00) >> 8;
-            int Delta = Color & 0xff;
-            return Drawing.Color.FromArgb(255, Delta, Green, Red);
+            // The high byte holds blue and the low byte red, so 197121 maps back to (R=1, G=2,
+            // B=3).
+            int blue = (packed & 0xff0000) >> 16;
+            int green = (packed & 0xff00) >> 8;
+            int red = packed & 0xff;
+            return Drawing.Color.FromArgb(255, red, green, blue);
         }
     }
 
@@ -508,7 +507,7 @@ namespace Teldetix.VSTO
 
         public static TResult CastDelegate<TResult>(MulticastDelegate source)
         {
-            Delegate delegate_ = null;
+            Delegate combined = null;
             Delegate[] invocations = source.GetInvocationList();
             foreach (Delegate del in invocations)
             {
@@ -516,10 +515,10 @@ namespace Teldetix.VSTO
                 // be converted to another delegate type as a whole. Signatures must be compatible,
                 // or CreateDelegate throws. An empty invocation list cannot occur for a non-null
                 // delegate.
-                Delegate new_ = Delegate.CreateDelegate(typeof(TResult), del.Target, del.Method);
-                delegate_ = Delegate.Combine(delegate_, new_);
+                Delegate rebound = Delegate.CreateDelegate(typeof(TResult), del.Target, del.Method);
+                combined = Delegate.Combine(combined, rebound);
             }
-            return (TResult)(object)delegate_;
+            return (TResult)(object)combined;
         }
     }
 }

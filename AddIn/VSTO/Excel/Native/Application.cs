@@ -146,17 +146,15 @@ namespace Teldetix.VSTO.Excel.Native
         {
             add
             {
-                // The handler is copied into a local so the converting delegate captures this
-                // exact value. A null handler is passed on as null rather than wrapped in a
-                // delegate that would call a null target.
-                var x = value;
+                // A null handler is passed on as null rather than wrapped in a delegate that would
+                // call a null target.
                 AddConvertingEventHandler("WorkbookOpen",
-                    x == null ? (Microsoft.Office.Interop.Excel.AppEvents_WorkbookOpenEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook c)
+                    value == null ? (Microsoft.Office.Interop.Excel.AppEvents_WorkbookOpenEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook workbook)
                     {
                         // The host's raw Workbook is wrapped before the handler sees it, so
                         // subscribers only ever get IWorkbook. The call runs through ExecSafe
                         // rather than directly on the event thread.
-                        ExecSafe(() => x(Wrapper.Wrap(c)));
+                        ExecSafe(() => value(Wrapper.Wrap(workbook)));
                     });
             }
             // Removal passes the caller's own delegate, not the converting one created in add.
@@ -167,11 +165,10 @@ namespace Teldetix.VSTO.Excel.Native
         {
             add
             {
-                var x = value;
                 AddConvertingEventHandler("NewWorkbook",
-                    x == null ? (Microsoft.Office.Interop.Excel.AppEvents_NewWorkbookEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook c)
+                    value == null ? (Microsoft.Office.Interop.Excel.AppEvents_NewWorkbookEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook workbook)
                     {
-                        ExecSafe(() => x(Wrapper.Wrap(c)));
+                        ExecSafe(() => value(Wrapper.Wrap(workbook)));
                     });
             }
             remove { RemoveEventHandler("NewWorkbook", value); }
@@ -181,14 +178,13 @@ namespace Teldetix.VSTO.Excel.Native
         {
             add
             {
-                var x = value;
                 AddConvertingEventHandler("WindowActivate",
-                    x == null ? (Microsoft.Office.Interop.Excel.AppEvents_WindowActivateEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook a,
-                        Microsoft.Office.Interop.Excel.Window b)
+                    value == null ? (Microsoft.Office.Interop.Excel.AppEvents_WindowActivateEventHandler) null : delegate(Microsoft.Office.Interop.Excel.Workbook workbook,
+                        Microsoft.Office.Interop.Excel.Window window)
                     {
                         // Both arguments are wrapped separately: the workbook as IWorkbook and the
                         // window as IWindow.
-                        ExecSafe(() => x(Wrapper.Wrap(a), Wrapper.Wrap(b)));
+                        ExecSafe(() => value(Wrapper.Wrap(workbook), Wrapper.Wrap(window)));
                     });
             }
             remove { RemoveEventHandler("WindowActivate", value); }
@@ -270,12 +266,12 @@ namespace Teldetix.VSTO.Excel.Native
         {
             for (var i = Count; i > 0; i--)
             {
-                var nm = Wrapper.Wrap(InvokeMethod("Item", new object[] {i}) as Microsoft.Office.Interop.Excel.Name);
+                var name = Wrapper.Wrap(InvokeMethod("Item", new object[] {i}) as Microsoft.Office.Interop.Excel.Name);
                 // ReSharper disable once PossibleNullReferenceException
-                nm.Delete();
+                name.Delete();
                 // Each name wrapper is released as soon as it is deleted, so the loop holds at
                 // most one wrapper at a time.
-                nm.Release();
+                name.Release();
             }
         }
 
