@@ -717,8 +717,7 @@ namespace Teldetix.Ntable
                     {
                         // Written as "1, 5, 12". The getter trims each item, so the space after
                         // each comma does not matter.
-                        var s = string.Join(", ", value);
-                        SetValue(CodesNotOvercodeStr, s);
+                        SetValue(CodesNotOvercodeStr, string.Join(", ", value));
                         return;
                     }
                     SetValue(CodesNotOvercodeStr, null);

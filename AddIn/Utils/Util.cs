@@ -38,14 +38,14 @@ namespace Teldetix.Utils
 
 		public static string XmlDocToString(XDocument doc, bool formatted)
 		{
-			var sb = new StringWriter();
-			var writer = new XmlTextWriter(sb);
+			var text = new StringWriter();
+			var writer = new XmlTextWriter(text);
 			if (formatted)
 				writer.Formatting = Formatting.Indented;
 			doc.WriteTo(writer);
 			writer.Close();
-			sb.Close();
-			return sb.ToString();
+			text.Close();
+			return text.ToString();
 		}
 
 

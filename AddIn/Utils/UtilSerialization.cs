@@ -32,9 +32,9 @@ namespace Teldetix.Utils
         [NotNull]
         public static T DeserializeDataContract<T>([NotNull] this string dataString)
         {
-            using (var sw = new StringReader(dataString))
+            using (var reader = new StringReader(dataString))
             {
-                return sw.DeserializeDataContract<T>();
+                return reader.DeserializeDataContract<T>();
             }
         }
 
