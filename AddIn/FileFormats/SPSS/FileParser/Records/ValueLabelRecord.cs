@@ -36,13 +36,13 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
             record.Labels = new Dictionary<byte[], string>();
             for (int i = 0; i < record.LabelCount; i++)
             {
-                byte[] key = reader.ReadBytes(8);
+                byte[] key = reader.ReadBytes(Constants.BlockByteSize);
 
                 // reading string, length is a multiple of 8 and at least 8 bytes
                 int length = reader.ReadByte();
-                length = ((length / 8) + 1) * 8 - 1;
-                string s = reader.ReadString(length);
-                record.Labels.Add(key, s);
+                length = ((length / Constants.BlockByteSize) + 1) * Constants.BlockByteSize - 1;
+                string label = reader.ReadString(length);
+                record.Labels.Add(key, label);
             }
             RecordType subRecordType = (RecordType)reader.ReadInt32();
             if (subRecordType != RecordType.ValueLabelVariablesRecord)

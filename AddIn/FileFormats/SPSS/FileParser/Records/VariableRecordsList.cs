@@ -125,7 +125,7 @@ namespace Teldetix.FileFormats.SPSS.FileParser.Records
                 while(true)
                 {
                     Add(new VariableRecord(shortName, q, v));
-                    for (int i = 8; i < v; i += 8)
+                    for (int i = Constants.BlockByteSize; i < v; i += Constants.BlockByteSize)
                     {
                         Add(new VariableRecord(null, q, -1));
                     }
